@@ -34,9 +34,9 @@ public class AIDormant : MonoBehaviour
 
     private void Awake()
     {
-        actorInput = GetComponent<ActorInput>();
         actorManager = GetComponent<EntityActor>();
-        actorModelRotation = GetComponent<ActorRotation>();
+        actorInput = actorManager.actorInput;
+        actorModelRotation = actorManager.actorRotation;
         attackCollider = GetComponent<AttackCollider>();
     }
 

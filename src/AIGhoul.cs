@@ -49,9 +49,9 @@ public class AIGhoul : MonoBehaviour
 
     private void Awake()
     {
-        actorInput = GetComponent<ActorInput>();
         actorManager = GetComponent<EntityActor>();
-        actorModelRotation = GetComponent<ActorRotation>();
+        actorInput = actorManager.actorInput;
+        actorModelRotation = actorManager.actorRotation;
         animator = GetComponentInChildren<Animator>();
     }
 

@@ -349,6 +349,8 @@ public class AIVashkir : MonoBehaviour
         // flag is true. It replaces the selector built above with one that also honours
         // grappleBehaviour and idleBehaviour.
         CheckForBehaviourSettingsChange();
+        // The first decision in Update comes before that frame's UpdateContext.
+        UpdateContext();
     }
 
     public void OnControlledAbility(Ability _ability, bool _holding, float _time)

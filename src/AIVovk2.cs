@@ -27,9 +27,10 @@ public class AIVovk2 : MonoBehaviour
 
     private void Awake()
     {
-        actorInput = GetComponent<ActorInput>();
+        actorManager = GetComponent<EntityActor>();
+        actorInput = actorManager.actorInput;
         abilityStateManager = GetComponent<AbilityStateManager>();
-        actorModelRotation = GetComponent<ActorRotation>();
+        actorModelRotation = actorManager.actorRotation;
     }
     /// <summary>
     /// The tree is built here, after Awake has fetched components. The selector tries

@@ -104,7 +104,7 @@ public class AbilityDefend : Ability
         {
             case ActorState.Preparing: // Successful adjacent parry.
                 // Only hits at an Adjacent angle are parried; any other angle takes normal damage.
-                if (AngleCheck.GetAngle(actor, _damagePackage.Attacker) == Angle.Adjacent) // Angle to enter adjacent parry. Angle.None(won't parry direct hit.) 
+                if (AngleCheck.GetAngle(actor, _damagePackage.Attacker) is Flank.right or Flank.left) // Angle to enter adjacent parry. Flank.None(won't parry direct hit.) 
                 {
                     countered = true;
                     attackCollider.LoadPackage(parryDamagePackage);

@@ -17,6 +17,7 @@ public class AbilityHeavyAttack : Ability
     {
         actorManager = _actorManager;
         heavyArrowStatus = actorManager.heavyArrowStatus;
+        attackPackage = actorData.abilityHeavyAttack_attackPackage;
         damagePackage = new DamagePackage(actor, actorData.abilityHeavyAttack_pushForce, 3, StatusRef.Flinched3);
         givePenalty = false;
     }

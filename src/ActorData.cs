@@ -124,6 +124,7 @@ public class ActorData : ScriptableObject
     #region Heavy Attack Variables
 
     [Header("Heavy Attack Variables")]
+    public AttackPackage abilityHeavyAttack_attackPackage;
 
     [SerializeField]
     [Range(0.1f, 20)]

@@ -19,7 +19,7 @@ public static class ActorIdentifier
         GameObject target = VerifyTarget(_other, _default);
         // A null target makes GetComponent throw; VerifyTarget returns null when no tagged parent
         // exists.
-        ActorHealth health = target.GetComponent<ActorHealth>();
+        ActorHealth health = target.GetComponent<EntityActor>().actorHealth;
 
         return health;
     }

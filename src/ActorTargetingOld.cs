@@ -30,7 +30,7 @@ public class ActorTargetingOld : MonoBehaviour
         // self is the parent object, so this component must sit on a child of the actor.
         self = transform.parent.gameObject;
 
-        actorRotation = transform.GetComponentInParent<ActorRotation>();
+        actorRotation = actorManager.actorRotation;
         abilityStateManager = transform.GetComponentInParent<AbilityStateManager>();
 
         Target = self;

@@ -45,6 +45,9 @@ public class AttackCollider : MonoBehaviour
         // Gets animation event to push relevant ADP through to colliders in range.
         if (packageLoaded)
         {
+            // Combo packages live on the ActorData asset that actors share, so the attacker is set
+            // as the package is pushed.
+            damagePackage.Attacker = Self;
             foreach (Collider col in collidersInRange)
             {
                 GameObject target = ActorIdentifier.VerifyTarget(col, Self);

@@ -46,5 +46,6 @@ public class MenuManager : UnityEngine.MonoBehaviour
         controls = new Controls();
         //Play Button Pressed
         controls.Menu.Yes.performed += _d => SkipCutScene(2);
+        controls.Enable();
     }
 }

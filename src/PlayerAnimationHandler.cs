@@ -22,7 +22,7 @@ public class PlayerAnimationHandler : MonoBehaviour
         stateManager = player.GetComponent<AbilityStateManager>();
         attackScript = player.GetComponent<AbilityAttack>();
         dodgeScript = player.GetComponent<AbilityDodge>();
-        actorInput = player.GetComponent<ActorInput>();
+        actorInput = player.GetComponent<EntityActor>().actorInput;
         inputVector = actorInput.ActorDirectionInput();
         dodgeInMotion = false;
     }

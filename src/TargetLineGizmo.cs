@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Play-mode gizmo from the parent to ActorTargeting.Target. Needs an ActorTargeting on this object
+/// Play-mode gizmo from the parent to ActorTargeting.Target. Needs an EntityActor on this object
 /// or a parent.
 /// </summary>
 public class TargetLineGizmo : MonoBehaviour
@@ -20,7 +20,7 @@ public class TargetLineGizmo : MonoBehaviour
     private void Awake()
     {
         //Get reference to actor target script (Unity)
-        actorTargeting = GetComponentInParent<ActorTargeting>();
+        actorTargeting = GetComponentInParent<EntityActor>().actorTargeting;
     }
 
     //Method that draws gizmos on the scene so you have visual indication when calling an actor "Targeted"
