@@ -19,12 +19,20 @@ namespace Example
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         static ActorData actorData;
-        static float clock; // unscaled seconds since Start
+        static double clock; // unscaled seconds since Start
 
         public static void Init()
         {
             EngineHost.Reset();
             AkSoundEngine.Reset();
+            // Entering play mode starts the game's statics afresh, as Unity's domain reload does.
+            foreach (FieldInfo f in typeof(EntityActor).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly && !f.FieldType.IsGenericTypeDefinition && !f.DeclaringType.ContainsGenericParameters)
+                {
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
+            }
             actorData = null;
             clock = 0;
             EngineHost.RegisterScene("Opening", OpeningScene.Build);
@@ -62,15 +70,15 @@ namespace Example
                 lines.Add((t, line.Substring(sp + 1).Trim()));
             }
             lines = lines.OrderBy(l => l.t).ToList();
-            float end = clock + seconds;
+            double end = clock + seconds;
             int next = 0;
             while (true)
             {
-                while (next < lines.Count && lines[next].t <= clock + 1e-4f)
+                while (next < lines.Count && lines[next].t <= clock + 1e-6)
                 {
                     Apply(lines[next++].cmd);
                 }
-                if (clock >= end - 1e-4f || EngineHost.quitRequested)
+                if (clock >= end - 1e-6 || EngineHost.quitRequested)
                 {
                     break;
                 }
@@ -120,7 +128,7 @@ namespace Example
                         EngineHost.gizmos = a[1] == "on";
                         break;
                     case "dump":
-                        Console.Write(Dump(a.Length > 1 ? a[1] : null));
+                        Console.Write(Dump(a.Length > 1 ? string.Join(" ", a.Skip(1)) : null));
                         break;
                     default:
                         Warn("unknown command: " + command);
@@ -166,59 +174,35 @@ namespace Example
         /// <summary>Sets a field or property of any visibility (what the inspector does for [SerializeField] fields).</summary>
         public static void Set(object target, string name, object value)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            MemberInfo m = Member(target.GetType(), name) ?? throw new ArgumentException(target.GetType().Name + " has no field " + name);
+            if (m is FieldInfo f)
             {
-                FieldInfo f = t.GetField(name, All);
-                PropertyInfo p = f == null ? t.GetProperty(name, All) : null;
-                f ??= p != null && p.CanWrite ? null : t.GetField("<" + name + ">k__BackingField", All);
-                if (f != null)
-                {
-                    f.SetValue(target, Fit(value, f.FieldType));
-                    return;
-                }
-                if (p != null && p.CanWrite)
-                {
-                    p.SetValue(target, Fit(value, p.PropertyType));
-                    return;
-                }
+                f.SetValue(target, value);
             }
-            throw new ArgumentException(target.GetType().Name + " has no field " + name);
-        }
-
-        static object Fit(object value, Type type)
-        {
-            return value is IConvertible && !type.IsInstanceOfType(value) && !type.IsEnum ? System.Convert.ChangeType(value, type, Inv) : value;
-        }
-
-        static object Member(object target, string name)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            else
             {
-                FieldInfo f = t.GetField(name, All);
-                if (f != null)
+                ((PropertyInfo)m).SetValue(target, value);
+            }
+        }
+
+        /// <summary>The field, else the settable property, else the auto-property's backing field of that name.</summary>
+        static MemberInfo Member(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                PropertyInfo p = t.GetProperty(name, All);
+                MemberInfo m = t.GetField(name, All) ?? (p != null && p.CanWrite ? p : null) ?? (MemberInfo)t.GetField("<" + name + ">k__BackingField", All);
+                if (m != null)
                 {
-                    return f.GetValue(target);
+                    return m;
                 }
             }
             return null;
         }
 
-        static Type MemberType(object target, string name)
+        static Type TypeOf(MemberInfo m)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, All) ?? t.GetField("<" + name + ">k__BackingField", All);
-                if (f != null)
-                {
-                    return f.FieldType;
-                }
-                PropertyInfo p = t.GetProperty(name, All);
-                if (p != null)
-                {
-                    return p.PropertyType;
-                }
-            }
-            throw new ArgumentException(target.GetType().Name + " has no field " + name);
+            return m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
         }
 
         static void Warn(string message)
@@ -258,7 +242,7 @@ namespace Example
             {
                 MethodInfo m = FindMethod(c.GetType(), method, arg != null);
                 object target = c;
-                if (m == null && Member(c, method) is object unityEvent)
+                if (m == null && Member(c.GetType(), method) is FieldInfo f && f.GetValue(c) is object unityEvent)
                 {
                     // An event field such as a Button's onClick: invoking it is what the click does.
                     (target, m) = (unityEvent, FindMethod(unityEvent.GetType(), "Invoke", arg != null));
@@ -336,8 +320,13 @@ namespace Example
                 Warn("no component " + spec + " on " + objectName);
                 return;
             }
-            string field = spec.Substring(dot + 1);
-            Set(c, field, Convert(value, MemberType(c, field)));
+            MemberInfo member = Member(c.GetType(), spec.Substring(dot + 1));
+            if (member == null)
+            {
+                Warn("no field " + spec);
+                return;
+            }
+            Set(c, member.Name, Convert(value, TypeOf(member)));
             MethodInfo validate = FindMethod(c.GetType(), "OnValidate", false);
             if (validate != null)
             {
@@ -368,7 +357,9 @@ namespace Example
             {
                 return;
             }
-            sb.AppendLine(Path(go.transform) + " " + go.transform.position + (go.tag != "Untagged" ? " tag=" + go.tag : ""));
+            Transform tr = go.transform;
+            sb.AppendLine(Path(tr) + " " + tr.position + (tr.eulerAngles != Vector3.zero ? " rot=" + tr.eulerAngles : "")
+                + (tr.localScale != Vector3.one ? " scale=" + tr.localScale : "") + (go.tag != "Untagged" ? " tag=" + go.tag : ""));
             foreach (Component c in go.GetComponents<Component>())
             {
                 if (c is Transform)
@@ -386,7 +377,7 @@ namespace Example
                     }
                 }
                 sb.AppendLine();
-                foreach (var (name, value) in plain)
+                foreach (var (name, value) in plain.Where(p => Fields(p.Item2).Count > 0))
                 {
                     sb.Append("    ").Append(name).Append(':');
                     foreach (var (n, v) in Fields(value))
@@ -407,8 +398,8 @@ namespace Example
             return t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name;
         }
 
-        /// <summary>Public and [SerializeField] fields, base class first; for stand-in engine types also their public properties.</summary>
-        static IEnumerable<(string, object)> Fields(object o)
+        /// <summary>Public and [SerializeField] fields, base class first; for stand-in engine types their public fields and settable properties.</summary>
+        static List<(string, object)> Fields(object o)
         {
             var types = new List<Type>();
             for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
@@ -416,38 +407,29 @@ namespace Example
                 types.Insert(0, t);
             }
             var seen = new HashSet<string>();
+            var fields = new List<(string, object)>();
             foreach (Type t in types)
             {
+                bool engine = t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro");
                 foreach (FieldInfo f in t.GetFields(All))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.Name.Contains('<')
+                    if ((f.IsPublic || !engine && f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.Name.Contains('<')
                         && !typeof(Delegate).IsAssignableFrom(f.FieldType) && seen.Add(f.Name))
                     {
-                        yield return (f.Name, f.GetValue(o));
+                        fields.Add((f.Name, f.GetValue(o)));
                     }
                 }
-                if (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine") && t.Namespace != "TMPro")
+                foreach (PropertyInfo p in engine ? t.GetProperties(All) : new PropertyInfo[0])
                 {
-                    continue;
-                }
-                foreach (PropertyInfo p in t.GetProperties(All))
-                {
-                    if (p.GetMethod != null && p.GetMethod.IsPublic && p.GetIndexParameters().Length == 0 && p.Name != "material" && p.Name != "materials"
-                        && !typeof(Delegate).IsAssignableFrom(p.PropertyType) && seen.Add(p.Name))
+                    if (p.GetMethod != null && p.GetMethod.IsPublic && p.GetIndexParameters().Length == 0
+                        && (p.SetMethod != null && p.SetMethod.IsPublic || p.PropertyType == typeof(bool) || typeof(IDictionary).IsAssignableFrom(p.PropertyType))
+                        && p.Name != "material" && p.Name != "materials" && seen.Add(p.Name))
                     {
-                        object v;
-                        try
-                        {
-                            v = p.GetValue(o);
-                        }
-                        catch (TargetInvocationException)
-                        {
-                            continue;
-                        }
-                        yield return (p.Name, v);
+                        fields.Add((p.Name, p.GetValue(o)));
                     }
                 }
             }
+            return fields;
         }
 
         static bool IsPlain(object v)

@@ -845,7 +845,7 @@ public class AIVashkir : MonoBehaviour
     {
         if(collision.gameObject.tag == "Actor")
             if((gameObject.GetComponent<Rigidbody>().velocity.magnitude > 5 && collision.gameObject.GetComponent<EntityActor>().team == Team.TeamB)
-                && abilityStateManager.ActiveAbility.ToString() == ("Captured"))
+                && abilityStateManager.ActiveAbility?.ToString() == ("Captured"))
             {
                 collision.gameObject.GetComponent<EntityActor>().actorHealth.DamageRequest(damagePackage);
                 actorManager.actorHealth.DamageRequest(damagePackageSelf);

@@ -169,13 +169,14 @@ public class ActorHealth
     private bool RegenClock()
     {
         // When the timer runs out and resolve is short, the timer is re-armed and one tick is
-        // reported, so each interval restores one point.
+        // reported, so each interval restores one point. At full resolve it waits armed, so the
+        // first point lost also comes back one interval later.
         if (regenTimer <= 0 && resolve < actorData.health_maxResolve)
         {
             regenTimer = RegenHealthFactor();
             return true;
         }
-        else if (regenTimer > 0)
+        else if (regenTimer > 0 && resolve < actorData.health_maxResolve)
         {
             regenTimer -= Time.deltaTime;
             // The upper bound of 30 is harmless since RegenHealthFactor never exceeds 25.
@@ -183,6 +184,7 @@ public class ActorHealth
             return false;
         }
 
+        regenTimer = RegenHealthFactor();
         return false;
     }
 

@@ -87,12 +87,11 @@ public class ActorTargetingOld : MonoBehaviour
         if (Target)
         {
             Debug.Log(self.name + " target is: " + Target.name);
-            // The target needs an AbilityStateManager with a non-null ActiveAbility for the type
-            // checks below.
+            // The target needs an AbilityStateManager; a null ActiveAbility (Ready) passes the type checks.
             Ability tAbility = Target.GetComponent<AbilityStateManager>().ActiveAbility;
 
             if(Vector3.Distance(self.transform.position, Target.transform.position) > distanceLimit ||
-                tAbility.GetType() == typeof(AbilityDodge) || tAbility.GetType() == typeof(StatusDowned))
+                tAbility?.GetType() == typeof(AbilityDodge) || tAbility?.GetType() == typeof(StatusDowned))
             {
                 Debug.Log("disengaging " + Target.name);
                 Target = self;

@@ -167,7 +167,8 @@ public class Blackboard : MonoBehaviour
     public void DeathCheck()
     {
         report("starting death check");
-        foreach (var kvp in ActorRoster)
+        // A copy, because the next wave's first AddAI runs inside AIKilled.
+        foreach (var kvp in ActorRoster.ToList())
         {
             kvp.Value.UpdateStats();
             if (!kvp.Value.alive && !kvp.Value.bbChecked) //we know they're dead, check if theyre already checked for sending a message to the spawner, and dont need to spam it

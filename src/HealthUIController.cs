@@ -21,7 +21,7 @@ public class HealthUIController : MonoBehaviour
         foreach (Transform bar in transform.parent)
         {
             if (bar != transform && bar.gameObject.activeInHierarchy && bar.GetComponent<HealthUIController>() != null
-                && Vector3.Distance(bar.position, transform.position) < overlapDistance)
+                && Vector2.Distance(bar.position, transform.position) < overlapDistance)
             {
                 collidingObjs.Add(bar.gameObject);
             }

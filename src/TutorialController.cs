@@ -88,7 +88,11 @@ public class TutorialController : MonoBehaviour
     {
         // The text is rewritten from the current index every frame, so changing currentMessage is
         // enough to change the tip.
-        textMesh.text = keyboardMessages[currentMessage];
+        // While the index is held past the list, the last (blank) tip stays.
+        if (currentMessage < keyboardMessages.Length)
+        {
+            textMesh.text = keyboardMessages[currentMessage];
+        }
 
         StartCoroutine(IterateByOne());
     }

@@ -1,5 +1,4 @@
 // Prefabs and building blocks of the Gameplay scene: the actor (players and every enemy kind), the input handlers and the sprite effects.
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -41,13 +40,14 @@ namespace Example
         /// An actor as the game's scripts expect it: EntityActor first on the root (tag Actor), the state machine, body and
         /// sound parts, then the children its parts look up (Model, HealthUI bars, attack and defence colliders, rings, cursors).
         /// </summary>
-        public static GameObject Actor(string name, Team team, bool human, Vector3 position, Transform parent = null)
+        public static GameObject Actor(string name, Team team, bool human, Vector3 position)
         {
-            GameObject a = Obj(name, parent, position.x, position.y, position.z, "Actor");
-            a.layer = LayerMask.NameToLayer("Player");
+            GameObject a = Obj(name, null, position.x, position.y, position.z, "Actor");
+            a.layer = human ? LayerMask.NameToLayer("Player") : 0;
             Transform t = a.transform;
             EntityActor actor = Host.Add<EntityActor>(a, e => { e.team = team; e.Human = human; e.actorData = Host.ActorData(); });
             Host.Add<AbilityStateManager>(a);
+            // Its drag damps the movement forces to a walking speed of about 3 units a second.
             Host.Add<Rigidbody>(a, r => r.drag = 4);
             Host.Add<CapsuleCollider>(a, c => { c.center = new Vector3(0, 1, 0); c.radius = 0.4f; c.height = 2; });
             string kind = human ? "Lumpo" : "Ashborn";
@@ -92,7 +92,7 @@ namespace Example
 
             GameObject attack = Trigger("AttackCollider", t, new Vector3(0, 1, 0.9f));
             Host.Add<BoxCollider>(attack, c => { c.isTrigger = true; c.size = new Vector3(1.2f, 1.6f, 1.4f); });
-            Host.Add<AttackCollider>(attack, c => c.collidersInRange = new List<Collider>());
+            Host.Add<AttackCollider>(attack);
             Host.Add<CapsuleCollider>(Trigger("Defence Collider", t, Vector3.zero), c =>
             {
                 c.isTrigger = true;
@@ -122,10 +122,13 @@ namespace Example
             Sprite(inputCursor);
             Host.Add<ActorCursor>(inputCursor);
 
-            // Trigger-based targeting: a wide lock-on sphere (self = its parent) and the attack cone in front (owner = grandparent).
+            // Trigger-based targeting: the players' wide lock-on sphere (self = its parent) and the attack cone in front (owner = grandparent).
             GameObject targeting = Trigger("Targeting", t, Vector3.zero);
-            Host.Add<SphereCollider>(targeting, c => { c.isTrigger = true; c.center = new Vector3(0, 1, 0); c.radius = 4; });
-            Host.Add<ActorTargetingOld>(targeting);
+            if (human)
+            {
+                Host.Add<SphereCollider>(targeting, c => { c.isTrigger = true; c.center = new Vector3(0, 1, 0); c.radius = 4; });
+                Host.Add<ActorTargetingOld>(targeting);
+            }
             Host.Add<TargetLineGizmo>(targeting, g => { g.selfOffset = g.targetOffset = Vector3.up; g.WireColor = human ? Color.green : Color.red; });
             GameObject attackTargeting = Trigger("AttackTargeting", targeting.transform, new Vector3(0, 1, 1.2f));
             Host.Add<SphereCollider>(attackTargeting, c => { c.isTrigger = true; c.radius = 1; });

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Example.GameplayPrefabs;
 
@@ -14,8 +15,8 @@ namespace Example
         {
             // Prefabs the game instantiates: every enemy kind, the two input handlers and the named sprite effects.
             GameObject vashkir = Enemy<AIVashkir>("Vashkir");
-            GameObject vovk = Enemy<AIVovk2>("Vovk", ai => { ai.Model = ai.transform.Find("Model").gameObject; ai.Enemies = new List<GameObject>(); });
-            GameObject ghoul = Enemy<AIGhoul>("Ghoul", ai => ai.Enemies = new List<GameObject>());
+            GameObject vovk = Enemy<AIVovk2>("Vovk", ai => ai.Model = ai.transform.Find("Model").gameObject);
+            GameObject ghoul = Enemy<AIGhoul>("Ghoul");
             GameObject keyboardInput = InputHandler("KeyboardInput"), padInput = InputHandler("PlayerInput");
 
             Host.Add<StateClock>(Host.Make("StateClock"));
@@ -42,18 +43,16 @@ namespace Example
                 }
             });
             Host.Add<WwiseGlobalInstanceController>(wwise);
+            // The sound engine's global object outlives the scene, as the Wwise integration keeps it.
+            UnityEngine.Object.DontDestroyOnLoad(wwise);
             Host.Add<GeneralSound>(Obj("ForestAmbience", null, 0, 2, 0), g => g.soundEventName = "Forest_Birds");
 
             // Camera: framing, shake, fading of what hides the actors; the listener and the matching UI camera are children.
             GameObject cam = Obj("Main Camera", null, 10, 12, -12, "MainCamera");
             Host.Add<Camera>(cam);
-            CameraManager cameraManager = Host.Add<CameraManager>(cam, c => Host.Set(c, "currentCameraTargets", new List<GameObject>()));
+            CameraManager cameraManager = Host.Add<CameraManager>(cam);
             Host.Add<CameraShake>(cam);
-            Host.Add<ShaderFader>(cam, f =>
-            {
-                Host.Set(f, "StoredObstacles", new List<GameObject>());
-                Host.Set(f, "MarkedForDeletion", new List<GameObject>());
-            });
+            Host.Add<ShaderFader>(cam);
             PlayerViewObstructionDetection obstruction = Host.Add<PlayerViewObstructionDetection>(cam, o =>
             {
                 o.objectFadeShader = Shader.Find("Custom/ObjectFade");
@@ -81,17 +80,17 @@ namespace Example
                 hazard.layer = 2;
                 Host.Add<SphereCollider>(hazard, c => { c.isTrigger = true; c.radius = 1.5f; });
                 Host.Add<EnvironmentAttack>(hazard);
-                Host.Add<AttackCollider>(hazard, c => c.collidersInRange = new List<Collider>());
+                Host.Add<AttackCollider>(hazard);
             }
             Host.Add<TreeRandomiser>(trees);
             GameObject crate = Obj("Crate", null, 3, 0, -3);
             Host.Add<EntityInteractable>(crate);
             Host.Add<BoxCollider>(crate, c => c.center = new Vector3(0, 0.5f, 0));
             Mesh(Obj("Model", crate.transform, 0, 0.5f, 0, "Model"));
-            // A pillar in the view fades out through PlayerViewObstructionDetection.
-            GameObject pillar = Obj("Pillar", null, 4, 0, -4);
+            // A pillar between the camera and player 1 fades out through PlayerViewObstructionDetection.
+            GameObject pillar = Obj("Pillar", null, 3.4f, 0, 1);
             pillar.layer = LayerMask.NameToLayer("Inanimate Object");
-            Host.Add<BoxCollider>(pillar, c => { c.center = new Vector3(0, 3, 0); c.size = new Vector3(1, 6, 1); });
+            Host.Add<BoxCollider>(pillar, c => { c.center = new Vector3(0, 2.5f, 0); c.size = new Vector3(0.8f, 5, 0.8f); });
             Mesh(pillar, "Custom/ObjectFade").SetFloat("_Alpha", 1);
             GameObject torch = Obj("Torch", null, -3, 2, 3);
             Host.Add<Light>(torch, l => l.intensity = 1.5f);
@@ -124,6 +123,9 @@ namespace Example
             Host.Add<CrowdControlAI>(zone, c => c.zoneRange = 12);
             Host.Add<ZoneGizmo>(Obj("ZoneGizmo", zone.transform));
 
+            GameObject manager = Host.Make("GameManager");
+            GameManager gameManager = Host.Add<GameManager>(manager, g => g.cameraManager = cameraManager);
+
             // UI: the HUD texts, the result screen, the pause menu with its volume panel and the debug menus.
             GameObject hud = Host.Make("HUDCanvas");
             TextMeshProUGUI waveText = Tmp("WaveText", hud.transform, "");
@@ -134,39 +136,38 @@ namespace Example
             GameObject result = Host.Make("ResultCanvas");
             Host.Add<Image>(result);
             TextMeshProUGUI resultText = Tmp("ResultText", result.transform, "Victory");
-            Host.Add<RestartTest>(Button("RestartButton", result.transform, "Restart"));
-            Host.Add<ReturnToTitleScript>(Button("TitleButton", result.transform, "Title"));
+            Button("RestartButton", result.transform, "Restart", go => Host.Add<RestartTest>(go).Activate);
+            Button("TitleButton", result.transform, "Title", go => Host.Add<ReturnToTitleScript>(go).Activate);
 
             GameObject pause = Host.Make("PauseCanvas");
             GameObject pauseMenu = Obj("PauseMenu", pause.transform);
             Host.Add<Image>(pauseMenu);
             GameObject volumeMenu = Obj("PauseMenu_VolumeSettings", pause.transform);
             Host.Add<Image>(volumeMenu);
-            Host.Add<SwitchMenu>(pauseMenu, s => s.canvasTo = volumeMenu);
-            Host.Add<SwitchMenu>(volumeMenu, s => s.canvasTo = pauseMenu);
-            Button("ResumeButton", pauseMenu.transform, "Resume");
-            Button("OptionsButton", pauseMenu.transform, "Options");
-            Host.Add<RestartTest>(Button("RestartButton", pauseMenu.transform, "Restart"));
-            Host.Add<QuitGameButton>(Button("QuitButton", pauseMenu.transform, "Quit"));
+            SwitchMenu toVolume = Host.Add<SwitchMenu>(pauseMenu, s => s.canvasTo = volumeMenu);
+            SwitchMenu toPause = Host.Add<SwitchMenu>(volumeMenu, s => s.canvasTo = pauseMenu);
+            Button("ResumeButton", pauseMenu.transform, "Resume", _ => gameManager.PauseGame);
+            Button("OptionsButton", pauseMenu.transform, "Options", _ => toVolume.ChangeMenu);
+            Button("RestartButton", pauseMenu.transform, "Restart", go => Host.Add<RestartTest>(go).Activate);
+            Button("QuitButton", pauseMenu.transform, "Quit", go => Host.Add<QuitGameButton>(go).Activate);
             PauseMenu_VolumeSettings volume = Host.Add<PauseMenu_VolumeSettings>(volumeMenu);
             volume.masterVolSlider = VolumeSlider("MasterVolume", volumeMenu.transform, volume.setMasterVolumeSliderValue);
             volume.musicVolSlider = VolumeSlider("MusicVolume", volumeMenu.transform, volume.setMusicVolumeSliderValue);
             volume.sfxVolSlider = VolumeSlider("SoundVolume", volumeMenu.transform, volume.setSFXVolumeSliderValue);
             volume.ambienceVolSlider = VolumeSlider("AmbienceVolume", volumeMenu.transform, volume.setAmbienceVolumeSliderValue);
             volume.vocalVolSlider = VolumeSlider("VocalVolume", volumeMenu.transform, volume.setVocalVolumeSliderValue);
-            Button("BackButton", volumeMenu.transform, "Back");
+            Button("BackButton", volumeMenu.transform, "Back", _ => toPause.ChangeMenu);
             volumeMenu.SetActive(false);
 
             GameObject debug = Host.Make("DebugCanvas");
             GameObject debugMenu1 = Obj("DebugMenu1", debug.transform), debugMenu2 = Obj("DebugMenu2", debug.transform);
-            Tmp("Text", debugMenu1.transform, "Debug: actors");
-            Tmp("Text", debugMenu2.transform, "Debug: abilities");
+            DebugMenuChange debugMenus = Host.Add<DebugMenuChange>(debug, d => d.currentdebugMenu = debugMenu1);
+            Button("NextButton", debugMenu1.transform, "Abilities", _ => () => debugMenus.ChangeDebugMenu(debugMenu2));
+            Button("BackButton", debugMenu2.transform, "Actors", _ => () => debugMenus.ChangeDebugMenu(debugMenu1));
             debugMenu2.SetActive(false);
-            Host.Add<DebugMenuChange>(debug, d => d.currentdebugMenu = debugMenu1);
 
             // Managers: pause, volumes, sprite effects.
-            GameObject manager = Host.Make("GameManager");
-            Host.Add<GameManager>(manager, g => { g.resultCanvas = result; g.cameraManager = cameraManager; });
+            gameManager.resultCanvas = result;
             Host.Add<AudioController>(manager, a => a.volSlider = volume.masterVolSlider);
             Host.Add<NewSceneVolumeSetter>(manager);
             Host.Add<SpriteEffectCreator>(Host.Make("SpriteEffectCreator"), s => s.effects = new List<SpriteEffectCreator.Effect>
@@ -181,7 +182,7 @@ namespace Example
             GameObject player2 = Actor("Player2", Team.TeamA, true, new Vector3(-2.5f, 0, -1));
             GameObject dormant = Actor("Ashborn_Dormant", Team.TeamB, false, new Vector3(0, 0, 2.6f));
             dormant.transform.rotation = Quaternion.Euler(0, 180, 0);
-            Host.Add<AIDormant>(dormant, d => { d.Allies = new List<GameObject>(); d.Enemies = new List<GameObject>(); });
+            Host.Add<AIDormant>(dormant);
             obstruction.player = player1;
             enter.triggerObject = exit.triggerObject = player1;
 
@@ -244,13 +245,14 @@ namespace Example
             return Host.Add<TextMeshProUGUI>(Obj(name, parent), t => t.text = text);
         }
 
-        static GameObject Button(string name, Transform parent, string label)
+        // A button whose On Click calls what script (given the button, on which it may add its script) returns.
+        static void Button(string name, Transform parent, string label, Func<GameObject, UnityAction> script)
         {
             GameObject go = Obj(name, parent);
             Host.Add<Image>(go);
-            Host.Add<Button>(go);
+            UnityAction click = script(go);
+            Host.Add<Button>(go, b => b.onClick.AddListener(click));
             Tmp("Label", go.transform, label);
-            return go;
         }
 
         // A 0..100 volume slider with its value label; moving it calls the menu's setter, as its On Value Changed does.

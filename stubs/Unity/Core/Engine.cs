@@ -454,7 +454,7 @@ namespace UnityEngine
                     Message(c, "OnDestroy");
                 }
                 c.destroyed = true;
-                c.m_go.components.Remove(c);
+                c.m_go.components.RemoveAll(x => ReferenceEquals(x, c));
             }
             else if (!(obj is Component))
             {
@@ -761,7 +761,7 @@ namespace UnityEngine
 
         static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
-        static object New(Type t)
+        internal static object New(Type t)
         {
             return t.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);

@@ -61,12 +61,6 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_rot.eulerAngles;
-            set => m_rot = Quaternion.Euler(value);
-        }
-
         public Vector3 lossyScale => m_parent is null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale);
 
         public Vector3 forward
@@ -128,7 +122,7 @@ namespace UnityEngine
 
         internal void Attach(Transform p)
         {
-            m_parent?.children.Remove(this);
+            m_parent?.children.RemoveAll(c => ReferenceEquals(c, this));
             m_parent = p;
             p?.children.Add(this);
         }

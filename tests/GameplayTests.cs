@@ -1,0 +1,380 @@
+// Jobs 11 to 20 of shared/jobs.md, played in the Gameplay scene through the example host, then rules they rest on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Example;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class GameplayTests
+{
+    public GameplayTests()
+    {
+        Console.SetOut(TextWriter.Null);
+    }
+
+    // Unity reloads the script domain on entering play mode; Host.Init does not reset the game's
+    // statics, so WwiseGlobalInstanceController would count the previous test's WwiseGlobal.
+    static void Play(float seconds = 0.5f)
+    {
+        typeof(WwiseGlobalInstanceController).GetField("instances", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        Host.Start("Gameplay");
+        Host.Run(seconds);
+    }
+
+    static GameObject Find(string name) => EngineHost.AllObjects().FirstOrDefault(g => g.name == name);
+
+    static T Get<T>(string name) where T : Component => Find(name).GetComponent<T>();
+
+    static string Text(string name) => Get<TMP_Text>(name).text;
+
+    static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+    // A hit that got past the target's defence, as an attack collider delivers it: resolve first, then vigour.
+    static void Hit(GameObject target, float power, StatusRef status = StatusRef.None)
+    {
+        target.GetComponent<EntityActor>().actorHealth.OnDamage(new DamagePackage(Find("Player2"), power, status));
+    }
+
+    static void Kill(GameObject target)
+    {
+        Hit(target, 3);
+        Hit(target, 3);
+    }
+
+    // Living enemies the SpawnManager has placed under the ActorManager.
+    static GameObject[] Spawned() => Find("ActorManager").GetComponentsInChildren<EntityActor>().Where(a => !a.isDead()).Select(a => a.gameObject).ToArray();
+
+    static string Music() => AkSoundEngine.GetSwitch("Music", Find("WwiseGlobal"));
+
+    static float Rtpc(string name)
+    {
+        int scope = (int)RTPCValue_type.RTPCValue_Global;
+        AkSoundEngine.GetRTPCValue(name, null, 0, out float value, ref scope);
+        return value;
+    }
+
+    [Fact]
+    public void Waves_SpawnNearPlayer1_NextWhenAllDead_VictoryAfterLast()
+    {
+        Play();
+        SpawnManager spawner = Get<SpawnManager>("ActorManager");
+        int victories = 0;
+        Get<AkVictory>("WwiseGlobal").triggerDelegate += _ => victories++;
+        Assert.Equal(0, spawner.currentWave);
+        Assert.Equal("New wave of Ashborn coming for ya!", Text("WaveText"));
+        GameObject vashkir = Assert.Single(Spawned());
+        Assert.NotNull(vashkir.GetComponent<AIVashkir>());
+        Assert.Equal(new Vector3(0, 0, -9), vashkir.transform.position); // of the three points, the one nearest player 1 at the origin
+        Host.Run(2);
+        Assert.Equal("", Text("WaveText"));
+
+        Kill(vashkir);
+        Host.Run(1.2f);
+        Assert.Equal(1, spawner.currentWave);
+        GameObject vovk = Assert.Single(Spawned());
+        Assert.NotNull(vovk.GetComponent<AIVovk2>());
+        Kill(vovk);
+        Host.Run(1.2f);
+        Assert.Equal(2, spawner.currentWave);
+
+        // The first ghoul dies before the second has spawned: the wave goes on.
+        Kill(Assert.Single(Spawned()));
+        Host.Run(2);
+        Assert.Equal(2, spawner.currentWave);
+        Host.Run(2);
+        GameObject ghoul = Assert.Single(Spawned());
+        Assert.NotNull(ghoul.GetComponent<AIGhoul>());
+        Assert.False(Find("ResultCanvas").activeSelf);
+        Kill(ghoul);
+        Host.Run(1.2f);
+        Assert.Equal(3, spawner.currentWave);
+        Assert.True(Find("ResultCanvas").activeSelf);
+        Assert.Equal(1, victories);
+        Assert.Empty(Spawned());
+    }
+
+    [Fact]
+    public void Player1Death_ShowsDefeat_AndBlocksPause()
+    {
+        Play();
+        Kill(Find("Player1"));
+        Host.Run(1.2f);
+        Assert.True(Find("ResultCanvas").activeSelf);
+        Assert.Equal("Defeat", Text("ResultText"));
+        Host.Apply("send GameManager PauseGame");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Find("PauseCanvas").activeSelf);
+    }
+
+    [Fact]
+    public void Music_StartsWithScene_FollowsWaveThenTeamStrength()
+    {
+        Play();
+        Assert.True(AkSoundEngine.IsBankLoaded("Main"));
+        Assert.True(AkSoundEngine.IsPlaying("BlackboardMusic"));
+        Assert.True(AkSoundEngine.IsPlaying("Ambience"));
+        Assert.True(AkSoundEngine.IsPlaying("Forest_Birds"));
+        Assert.Equal("Neutral", Music());
+        foreach (var (wave, music) in new[] { (1, "Disadvantage"), (2, "Advantage"), (3, "Neutral") })
+        {
+            Host.Apply("set ActorManager SpawnManager.currentWave " + wave);
+            Host.Run(0.1f);
+            Assert.Equal(music, Music());
+        }
+        // From wave 3 the live strength decides: two full players against the dormant Ashborn and the Vashkir is even.
+        Hit(Assert.Single(Spawned()), 3);
+        Host.Run(0.1f);
+        Assert.Equal("Advantage", Music());
+        Hit(Find("Player1"), 3);
+        Hit(Find("Player2"), 3);
+        Host.Run(0.1f);
+        Assert.Equal("Disadvantage", Music());
+    }
+
+    [Fact]
+    public void Camera_FramesActorsNearCentre_ShakesOnDamage_ZoomsOnImpact()
+    {
+        Play();
+        Camera cam = Camera.main;
+        CameraManager manager = cam.GetComponent<CameraManager>();
+        List<GameObject> framed = Field<List<GameObject>>(manager, "currentCameraTargets");
+        Assert.Equal(new[] { "Player1", "Player2", "Ashborn_Dormant" }, framed.Select(g => g.name).OrderBy(n => n.Length)); // the Vashkir spawned 9 away
+        float weight(GameObject g) => g.GetComponent<EntityActor>().team == Team.TeamA ? 1 : 0.9f;
+        Vector3 weighted = framed.Aggregate(Vector3.zero, (s, g) => s + g.transform.position * weight(g)) / framed.Sum(weight);
+        Assert.True(Vector3.Distance(weighted, manager.center) < 0.01f, manager.center + " vs " + weighted);
+
+        Host.Run(2.5f);
+        Assert.InRange(cam.fieldOfView, 19f, 21f); // actors spread over 3 units
+        Assert.Equal(cam.fieldOfView, Get<Camera>("UICamera").fieldOfView);
+        Assert.Equal(Mathf.Lerp(15, 25, manager.greatestDistance / 25), manager.currentDistance, 0.5f);
+        Assert.True(Vector3.Dot(cam.transform.forward, (manager.center - cam.transform.position).normalized) > 0.95f);
+        Assert.Equal(0.5f * Vector3.Distance(cam.transform.position, manager.center), Find("Listener").transform.localPosition.z, 0.01f);
+
+        Assert.False(Get<CameraShake>("Main Camera").enabled); // shook once on start, then switched itself off
+        Hit(Find("Player2"), 1);
+        Assert.True(manager.cameraShake);
+        Host.Run(0.3f);
+        Assert.False(manager.cameraShake);
+
+        float before = Vector3.Distance(cam.transform.position, manager.center);
+        manager.ZoomImpact(3, 0.5f);
+        Host.Run(0.5f);
+        Assert.Equal(3, manager.impactZoom, 0.1f);
+        Assert.True(Vector3.Distance(cam.transform.position, manager.center) < before - 4);
+        Host.Run(2);
+        Assert.Equal(0, manager.impactZoom);
+    }
+
+    [Fact]
+    public void Pause_TogglesTimeAndCanvas_HitsFreezeTimeBriefly()
+    {
+        Play();
+        Assert.False(Find("PauseCanvas").activeSelf);
+        Host.Apply("send GameManager PauseGame");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Find("PauseCanvas").activeSelf);
+        float time = Time.time;
+        Host.Run(1);
+        Assert.Equal(time, Time.time);
+        Host.Apply("send ResumeButton onClick");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Find("PauseCanvas").activeSelf);
+
+        Hit(Find("Ashborn_Dormant"), 1, StatusRef.Flinched1);
+        Assert.Equal(0.05f, Time.timeScale);
+        Host.Run(0.5f);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void Volume_SlidersShowAndSetVolumes_RtpcsReachSoundEngine()
+    {
+        Play();
+        AudioController audio = Get<AudioController>("GameManager");
+        Assert.Equal(30, Rtpc("Music_Volume"));
+        Host.Apply("send GameManager PauseGame");
+        Host.Apply("send OptionsButton onClick");
+        Host.Run(0.1f);
+        Assert.False(Find("PauseMenu").activeSelf);
+        Assert.Equal(30, Get<UnityEngine.UI.Slider>("MusicVolume").value);
+        Assert.Equal("30", Find("MusicVolume").GetComponentInChildren<TMP_Text>().text);
+
+        Host.Apply("set MusicVolume Slider.value 80");
+        Host.Run(0.1f);
+        Assert.Equal(80, audio.musicVol);
+        Assert.Equal("80", Find("MusicVolume").GetComponentInChildren<TMP_Text>().text);
+        Assert.Equal(80, Rtpc("Music_Volume"));
+
+        Host.Apply("set MasterVolume Slider.value 55");
+        Host.Apply("send GameManager SetSpecificVolume Vocal");
+        Assert.Equal(55, audio.vocalVol);
+        Assert.Equal(55, Rtpc("Vocal_Volume"));
+
+        // Back to the pause menu and quit: the title's NewSceneVolumeSetter sets its levels.
+        Host.Apply("send BackButton onClick");
+        Host.Apply("send QuitButton onClick");
+        Host.Run(0.1f);
+        Assert.Equal("TitleScreen", SceneManager.GetActiveScene().name);
+        Assert.False(AkSoundEngine.IsPlaying("BlackboardMusic"));
+        Assert.Equal(70, Rtpc("Master_Volume"));
+        Assert.Equal(100, Rtpc("Music_Volume"));
+    }
+
+    [Fact]
+    public void MenuButtons_SwitchPanels_RestartAndReturnToTitle()
+    {
+        Play();
+        Host.Apply("send NextButton onClick");
+        Assert.True(Find("DebugMenu2").activeSelf);
+        Assert.False(Find("DebugMenu1").activeSelf);
+        Host.Apply("send BackButton onClick");
+        Assert.True(Find("DebugMenu1").activeSelf);
+        Assert.False(Find("DebugMenu2").activeSelf);
+
+        GameObject stateText = Find("Player1").transform.Find("HealthUI/StateText").gameObject;
+        Host.Apply("send Player1 StateTextSwitch false");
+        Assert.False(stateText.activeSelf);
+        Host.Apply("send Player1 StateTextSwitch true");
+        Assert.True(stateText.activeSelf);
+
+        Host.Apply("send GameManager PauseGame");
+        Host.Apply("send OptionsButton onClick");
+        Assert.True(Find("PauseMenu_VolumeSettings").activeSelf);
+        Assert.False(Find("PauseMenu").activeSelf);
+        Host.Apply("send BackButton onClick");
+        Assert.True(Find("PauseMenu").activeSelf);
+
+        GameObject player1 = Find("Player1");
+        Host.Apply("send RestartButton onClick");
+        Host.Run(0.5f);
+        Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotSame(player1, Find("Player1"));
+        Assert.Equal(0, Get<SpawnManager>("ActorManager").currentWave);
+        Assert.True(AkSoundEngine.IsPlaying("BlackboardMusic"));
+
+        Kill(Find("Player1"));
+        Host.Run(1.2f);
+        Host.Apply("send TitleButton onClick");
+        Host.Run(0.1f);
+        Assert.Equal("TitleScreen", SceneManager.GetActiveScene().name);
+        Assert.False(AkSoundEngine.IsPlaying("BlackboardMusic"));
+    }
+
+    [Fact]
+    public void Tutorial_TipsCycleOnTipText()
+    {
+        Play();
+        Assert.Equal("TO MOVE USE WASD Keys", Text("TipText"));
+        Host.Run(3);
+        Assert.Equal("TO ATTACK PRESS LEFT ARROW", Text("TipText"));
+        Host.Run(3);
+        Assert.Equal("TO HEAVY ATTACK HOLD LEFT ARROW & CHARGE", Text("TipText"));
+    }
+
+    [Fact]
+    public void Hud_BarsFollowActorsAndPushApart_StateTextAndRings()
+    {
+        Play(1);
+        Camera cam = Camera.main;
+        Transform bar1 = Find("Player1Bar").transform, bar2 = Find("Player2Bar").transform;
+        Vector3 Screen(string actor) => cam.WorldToScreenPoint(Get<EntityActor>(actor).healthUITargetPos.position);
+        Assert.True(Vector2.Distance(bar1.position, Screen("Player1")) < 20);
+
+        // Player 1 walks up to player 2: their points come within a bar's width and the bars move apart.
+        Host.Run(1.5f, new[] { "1 move -0.93 -0.37", "1.5 move 0 0" });
+        Assert.True(Vector2.Distance(Screen("Player1"), Screen("Player2")) < 60);
+        Assert.True(Vector2.Distance(bar1.position, bar2.position) >= 60);
+
+        GameObject player1 = Find("Player1");
+        UnityEngine.UI.Text state = player1.transform.Find("HealthUI/StateText").GetComponent<UnityEngine.UI.Text>();
+        ActorStatusRingManager ring = player1.GetComponentInChildren<ActorStatusRingManager>();
+        Assert.Equal("Ready", state.text);
+        Assert.Equal(Color.green, state.color);
+        Assert.True(ring.LockOnRing.activeSelf); // the dormant Ashborn is locked
+        Assert.Equal(0.1f, ring.transform.position.y, 0.01f);
+        Host.Apply("press Attack");
+        Host.Run(0.2f);
+        Assert.Equal("Attack", state.text);
+        Assert.InRange(ring.chargeImage.fillAmount, 0.2f, 0.99f);
+        Host.Apply("release Attack");
+        Host.Run(0.05f);
+        Assert.Equal(0, ring.chargeImage.fillAmount);
+    }
+
+    [Fact]
+    public void Effects_SpritesComeAndGo_TreesAndPillarFade_LightFlickers()
+    {
+        Play(2);
+        Material tree = Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial;
+        Assert.True(tree.GetFloat("_Opacity") < 0.5f); // it stands between the dormant Ashborn and the camera
+
+        Transform effects = Find("SpriteEffectCreator").transform;
+        Host.Apply("press Attack");
+        Host.Apply("release Attack");
+        Host.Run(0.25f);
+        Transform slash = effects.Cast<Transform>().Single(t => t.name == "AttackSlash(Clone)");
+        Assert.True(Vector3.Distance(slash.forward, -Camera.main.transform.forward) < 0.01f);
+        Assert.True(Vector3.Distance(Get<SpriteBillboard>("Banner").transform.forward, -Camera.main.transform.forward) < 0.01f);
+        Host.Run(0.4f);
+        Assert.DoesNotContain(effects.Cast<Transform>(), t => t.name == "AttackSlash(Clone)");
+
+        // The dormant Ashborn goes down; player 1 walks past the pillar, which hides it for a moment.
+        Kill(Find("Ashborn_Dormant"));
+        Material pillar = Find("Pillar").GetComponent<Renderer>().sharedMaterial;
+        Light torch = Get<Light>("Torch");
+        float minAlpha = 1, minLight = 9, maxLight = 0;
+        Host.Apply("move 1 0.9");
+        for (int i = 0; i < 120; i++)
+        {
+            Host.Run(1 / 60f);
+            minAlpha = Mathf.Min(minAlpha, pillar.GetFloat("_Alpha"));
+            (minLight, maxLight) = (Mathf.Min(minLight, torch.intensity), Mathf.Max(maxLight, torch.intensity));
+        }
+        Host.Apply("move 0 0");
+        Host.Run(2);
+        Assert.True(minAlpha < 0.4f, "pillar alpha " + minAlpha);
+        Assert.Equal(1, pillar.GetFloat("_Alpha"), 0.05f);
+        Assert.True(tree.GetFloat("_Opacity") > 0.9f);
+        Assert.InRange(minLight, 1.3f - 0.001f, 1.5f);
+        Assert.InRange(maxLight, 1.5f, 1.7f + 0.001f);
+        Assert.True(maxLight - minLight > 0.2f);
+    }
+
+    [Fact]
+    public void SoundComponents_TriggersSetSwitches_OneWwiseGlobal_CallbackInfoFreedOnce()
+    {
+        Play();
+        GameObject shrine = Find("Shrine");
+        Host.Run(3, new[] { "0 move -0.64 -0.77" });
+        Assert.Equal("Inside", AkSoundEngine.GetSwitch("Shrine", shrine));
+        Host.Run(2, new[] { "0 move 0.64 0.77" });
+        Assert.Equal("Outside", AkSoundEngine.GetSwitch("Shrine", shrine));
+        foreach (var (message, value) in new[] { ("OnMouseEnter", "Hovered"), ("OnMouseDown", "Pressed"), ("OnMouseUp", "Released"), ("OnMouseExit", "Left") })
+        {
+            Host.Apply("send Shrine " + message);
+            Assert.Equal(value, AkSoundEngine.GetSwitch("Shrine", shrine));
+        }
+
+        GameObject wwise = Find("WwiseGlobal");
+        Host.Apply("send GameManager PauseGame");
+        Host.Apply("send RestartButton onClick");
+        Host.Run(0.5f);
+        Assert.Same(wwise, Assert.Single(EngineHost.AllObjects(), g => g.name == "WwiseGlobal"));
+        Assert.Equal("Neutral", Music());
+
+        var info = new AkAudioSourceChangeCallbackInfo();
+        Assert.Equal(1, AkSoundEnginePINVOKE.HandleCount);
+        Assert.False(info.bOtherAudioPlaying);
+        AkSoundEnginePINVOKE.otherAudioPlaying = true;
+        Assert.True(info.bOtherAudioPlaying);
+        info.Dispose();
+        info.Dispose();
+        Assert.Equal(0, AkSoundEnginePINVOKE.HandleCount);
+    }
+}
