@@ -116,6 +116,7 @@ public class AbilityAttack : Ability
             // Target locking is turned off before charging and passed on to heavyAttack.
             actorManager.actorRotation.targetLocking = false;
             attackCollider.ResetDamagePackage();
+            attackCollider.ResetAttackCollider(); // so the heavy hit reaches the foe the first hit struck
             animator.SetTrigger("PrepHeavy");
             abilityStateManager.ActiveAbility = actorManager.heavyAttack;
             ImmediateStateChange(ActorState.Charging, actorData.abilityHeavyAttack_chargingTime);

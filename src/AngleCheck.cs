@@ -10,9 +10,10 @@ public static class AngleCheck
     static public Flank GetAngle(GameObject _self, GameObject _target)
     {
         float angleFloat;
-        // Vector3.Angle gives 0 to 180 only, so the 225 to 315 left sector below can never be
-        // reached and 180 falls to rear.
-        angleFloat = Vector3.Angle(_self.transform.eulerAngles, _target.transform.eulerAngles);
+        // The bearing of the target from self's facing. Vector3.Angle gives 0 to 180 only, so
+        // either side reads as right, the 225 to 315 left sector below can never be reached and
+        // 180 falls to rear.
+        angleFloat = Vector3.Angle(_self.transform.forward, _target.transform.position - _self.transform.position);
 
 
         Debug.Log(angleFloat + " angle between " + _self + " and " + _target);

@@ -153,7 +153,9 @@ public class SpawnManager : MonoBehaviour
     {
         //create new ai object in list
         GameObject ai = Waves[currentWave].AI;
-        for(int i = 0; i < aisInCurrentWave; i++)
+        // A wave that ends before its last wait is over must not spawn into the next one.
+        int wave = currentWave;
+        for(int i = 0; i < aisInCurrentWave && wave == currentWave; i++)
         {
             
             report("spawn ai no: " + i);

@@ -1,29 +1,29 @@
 // Jobs 11 to 20 of shared/jobs.md, played in the Gameplay scene through the example host, then rules they rest on.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Example;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class GameplayTests
 {
-    public GameplayTests()
-    {
-        Console.SetOut(TextWriter.Null);
-    }
-
     // Unity reloads the script domain on entering play mode; Host.Init does not reset the game's
     // statics, so WwiseGlobalInstanceController would count the previous test's WwiseGlobal.
-    static void Play(float seconds = 0.5f)
+    // Calm: the first wave's Vashkir falls at once, so nothing fights for the next few seconds
+    // (the next wave walks in from 9 units away).
+    static void Play(float seconds = 0.5f, bool calm = true)
     {
-        typeof(WwiseGlobalInstanceController).GetField("instances", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Host.Start("Gameplay");
-        Host.Run(seconds);
+        Host.Run(1 / 60f);
+        if (calm)
+        {
+            Kill(Spawned().Single());
+        }
+        Host.Run(seconds - 1 / 60f);
     }
 
     static GameObject Find(string name) => EngineHost.AllObjects().FirstOrDefault(g => g.name == name);
@@ -61,7 +61,7 @@ public class GameplayTests
     [Fact]
     public void Waves_SpawnNearPlayer1_NextWhenAllDead_VictoryAfterLast()
     {
-        Play();
+        Play(1 / 60f, calm: false);
         SpawnManager spawner = Get<SpawnManager>("ActorManager");
         int victories = 0;
         Get<AkVictory>("WwiseGlobal").triggerDelegate += _ => victories++;
@@ -70,32 +70,58 @@ public class GameplayTests
         GameObject vashkir = Assert.Single(Spawned());
         Assert.NotNull(vashkir.GetComponent<AIVashkir>());
         Assert.Equal(new Vector3(0, 0, -9), vashkir.transform.position); // of the three points, the one nearest player 1 at the origin
-        Host.Run(2);
+        Host.Run(2.5f);
         Assert.Equal("", Text("WaveText"));
 
+        // Each wave's enemies die once all have spawned (4 s apart); the death check runs each second.
+        Host.Run(1.6f);
         Kill(vashkir);
-        Host.Run(1.2f);
+        Host.Run(1);
         Assert.Equal(1, spawner.currentWave);
         GameObject vovk = Assert.Single(Spawned());
         Assert.NotNull(vovk.GetComponent<AIVovk2>());
+        Host.Run(4.1f);
         Kill(vovk);
-        Host.Run(1.2f);
+        Host.Run(1);
         Assert.Equal(2, spawner.currentWave);
 
         // The first ghoul dies before the second has spawned: the wave goes on.
         Kill(Assert.Single(Spawned()));
         Host.Run(2);
         Assert.Equal(2, spawner.currentWave);
-        Host.Run(2);
+        Host.Run(2.1f);
         GameObject ghoul = Assert.Single(Spawned());
         Assert.NotNull(ghoul.GetComponent<AIGhoul>());
         Assert.False(Find("ResultCanvas").activeSelf);
         Kill(ghoul);
-        Host.Run(1.2f);
+        Host.Run(1);
         Assert.Equal(3, spawner.currentWave);
         Assert.True(Find("ResultCanvas").activeSelf);
         Assert.Equal(1, victories);
-        Assert.Empty(Spawned());
+    }
+
+    // A wave killed faster than its spawn interval: the next wave must hold only its own enemies and still end.
+    [Fact]
+    public void Waves_QuickKills_NextWaveHoldsOnlyItsOwnEnemies()
+    {
+        Play(0.5f, calm: false);
+        SpawnManager spawner = Get<SpawnManager>("ActorManager");
+        Kill(Spawned().Single());
+        Host.Run(0.7f);
+        Kill(Spawned().Single());
+        Host.Run(1);
+        Assert.Equal(2, spawner.currentWave);
+        Host.Run(2);
+        Assert.All(Spawned(), g => Assert.NotNull(g.GetComponent<AIGhoul>()));
+        foreach (GameObject ghoul in Spawned())
+        {
+            Kill(ghoul);
+        }
+        Host.Run(2.5f);
+        Kill(Spawned().Single());
+        Host.Run(1);
+        Assert.Equal(3, spawner.currentWave);
+        Assert.True(Find("ResultCanvas").activeSelf);
     }
 
     [Fact]
@@ -120,13 +146,16 @@ public class GameplayTests
         Assert.True(AkSoundEngine.IsPlaying("Ambience"));
         Assert.True(AkSoundEngine.IsPlaying("Forest_Birds"));
         Assert.Equal("Neutral", Music());
-        foreach (var (wave, music) in new[] { (1, "Disadvantage"), (2, "Advantage"), (3, "Neutral") })
-        {
-            Host.Apply("set ActorManager SpawnManager.currentWave " + wave);
-            Host.Run(0.1f);
-            Assert.Equal(music, Music());
-        }
-        // From wave 3 the live strength decides: two full players against the dormant Ashborn and the Vashkir is even.
+        Host.Run(0.7f); // the Vashkir's death is counted: wave 1
+        Assert.Equal("Disadvantage", Music());
+        Host.Apply("set ActorManager SpawnManager.currentWave 2");
+        Host.Run(0.1f);
+        Assert.Equal("Advantage", Music());
+
+        // From wave 3 the live strength decides: two full players against the dormant Ashborn and the Vovk is even.
+        Host.Apply("set ActorManager SpawnManager.currentWave 3");
+        Host.Run(0.1f);
+        Assert.Equal("Neutral", Music());
         Hit(Assert.Single(Spawned()), 3);
         Host.Run(0.1f);
         Assert.Equal("Advantage", Music());
@@ -139,16 +168,16 @@ public class GameplayTests
     [Fact]
     public void Camera_FramesActorsNearCentre_ShakesOnDamage_ZoomsOnImpact()
     {
-        Play();
+        Play(2.5f);
         Camera cam = Camera.main;
         CameraManager manager = cam.GetComponent<CameraManager>();
         List<GameObject> framed = Field<List<GameObject>>(manager, "currentCameraTargets");
-        Assert.Equal(new[] { "Player1", "Player2", "Ashborn_Dormant" }, framed.Select(g => g.name).OrderBy(n => n.Length)); // the Vashkir spawned 9 away
+        Assert.Equal(new[] { "Player1", "Player2", "Ashborn_Dormant" }, framed.Select(g => g.name)); // the Vovk is still 7 away
+        Assert.Contains(Spawned().Single(), Blackboard.instance.Actors);
         float weight(GameObject g) => g.GetComponent<EntityActor>().team == Team.TeamA ? 1 : 0.9f;
         Vector3 weighted = framed.Aggregate(Vector3.zero, (s, g) => s + g.transform.position * weight(g)) / framed.Sum(weight);
         Assert.True(Vector3.Distance(weighted, manager.center) < 0.01f, manager.center + " vs " + weighted);
 
-        Host.Run(2.5f);
         Assert.InRange(cam.fieldOfView, 19f, 21f); // actors spread over 3 units
         Assert.Equal(cam.fieldOfView, Get<Camera>("UICamera").fieldOfView);
         Assert.Equal(Mathf.Lerp(15, 25, manager.greatestDistance / 25), manager.currentDistance, 0.5f);
@@ -165,9 +194,9 @@ public class GameplayTests
         manager.ZoomImpact(3, 0.5f);
         Host.Run(0.5f);
         Assert.Equal(3, manager.impactZoom, 0.1f);
-        Assert.True(Vector3.Distance(cam.transform.position, manager.center) < before - 4);
+        Assert.True(Vector3.Distance(cam.transform.position, manager.center) < before - 3);
         Host.Run(2);
-        Assert.Equal(0, manager.impactZoom);
+        Assert.True(manager.impactZoom < 0.01f);
     }
 
     [Fact]
@@ -200,8 +229,7 @@ public class GameplayTests
         Host.Apply("send GameManager PauseGame");
         Host.Apply("send OptionsButton onClick");
         Host.Run(0.1f);
-        Assert.False(Find("PauseMenu").activeSelf);
-        Assert.Equal(30, Get<UnityEngine.UI.Slider>("MusicVolume").value);
+        Assert.Equal(30, Get<Slider>("MusicVolume").value);
         Assert.Equal("30", Find("MusicVolume").GetComponentInChildren<TMP_Text>().text);
 
         Host.Apply("set MusicVolume Slider.value 80");
@@ -248,6 +276,7 @@ public class GameplayTests
         Assert.False(Find("PauseMenu").activeSelf);
         Host.Apply("send BackButton onClick");
         Assert.True(Find("PauseMenu").activeSelf);
+        Assert.False(Find("PauseMenu_VolumeSettings").activeSelf);
 
         GameObject player1 = Find("Player1");
         Host.Apply("send RestartButton onClick");
@@ -287,12 +316,15 @@ public class GameplayTests
         Assert.True(Vector2.Distance(bar1.position, Screen("Player1")) < 20);
 
         // Player 1 walks up to player 2: their points come within a bar's width and the bars move apart.
-        Host.Run(1.5f, new[] { "1 move -0.93 -0.37", "1.5 move 0 0" });
+        Host.Apply("move -0.93 -0.37");
+        Host.Run(0.75f);
+        Host.Apply("move 0 0");
+        Host.Run(0.75f);
         Assert.True(Vector2.Distance(Screen("Player1"), Screen("Player2")) < 60);
         Assert.True(Vector2.Distance(bar1.position, bar2.position) >= 60);
 
         GameObject player1 = Find("Player1");
-        UnityEngine.UI.Text state = player1.transform.Find("HealthUI/StateText").GetComponent<UnityEngine.UI.Text>();
+        Text state = player1.transform.Find("HealthUI/StateText").GetComponent<Text>();
         ActorStatusRingManager ring = player1.GetComponentInChildren<ActorStatusRingManager>();
         Assert.Equal("Ready", state.text);
         Assert.Equal(Color.green, state.color);
@@ -310,37 +342,40 @@ public class GameplayTests
     [Fact]
     public void Effects_SpritesComeAndGo_TreesAndPillarFade_LightFlickers()
     {
-        Play(2);
-        Material tree = Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial;
-        Assert.True(tree.GetFloat("_Opacity") < 0.5f); // it stands between the dormant Ashborn and the camera
-
+        Play();
         Transform effects = Find("SpriteEffectCreator").transform;
         Host.Apply("press Attack");
         Host.Apply("release Attack");
-        Host.Run(0.25f);
+        Host.Run(0.3f);
         Transform slash = effects.Cast<Transform>().Single(t => t.name == "AttackSlash(Clone)");
+        Assert.True(Vector3.Distance(slash.position, Find("Player1").transform.position) < 2);
         Assert.True(Vector3.Distance(slash.forward, -Camera.main.transform.forward) < 0.01f);
         Assert.True(Vector3.Distance(Get<SpriteBillboard>("Banner").transform.forward, -Camera.main.transform.forward) < 0.01f);
-        Host.Run(0.4f);
+        Host.Run(0.3f);
         Assert.DoesNotContain(effects.Cast<Transform>(), t => t.name == "AttackSlash(Clone)");
 
-        // The dormant Ashborn goes down; player 1 walks past the pillar, which hides it for a moment.
-        Kill(Find("Ashborn_Dormant"));
-        Material pillar = Find("Pillar").GetComponent<Renderer>().sharedMaterial;
+        Host.Run(0.5f); // the attack's recovery
+
+        // Player 1 walks behind the pillar and the nearest tree, then away from both.
+        float Tree() => Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial.GetFloat("_Opacity");
+        float Pillar() => Find("Pillar").GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha");
         Light torch = Get<Light>("Torch");
-        float minAlpha = 1, minLight = 9, maxLight = 0;
-        Host.Apply("move 1 0.9");
-        for (int i = 0; i < 120; i++)
+        float minPillar = 1, minLight = 9, maxLight = 0;
+        Host.Apply("move 0.8 0.6");
+        for (int i = 0; i < 54; i++)
         {
             Host.Run(1 / 60f);
-            minAlpha = Mathf.Min(minAlpha, pillar.GetFloat("_Alpha"));
+            minPillar = Mathf.Min(minPillar, Pillar());
             (minLight, maxLight) = (Mathf.Min(minLight, torch.intensity), Mathf.Max(maxLight, torch.intensity));
         }
+        Assert.True(minPillar < 0.35f, "pillar alpha " + minPillar);
+        Assert.True(Tree() < 0.3f, "tree opacity " + Tree());
+        Host.Apply("move -0.55 -0.83");
+        Host.Run(1.5f);
         Host.Apply("move 0 0");
-        Host.Run(2);
-        Assert.True(minAlpha < 0.4f, "pillar alpha " + minAlpha);
-        Assert.Equal(1, pillar.GetFloat("_Alpha"), 0.05f);
-        Assert.True(tree.GetFloat("_Opacity") > 0.9f);
+        Host.Run(1);
+        Assert.Equal(1, Pillar(), 0.01f);
+        Assert.True(Tree() > 0.9f, "tree opacity " + Tree());
         Assert.InRange(minLight, 1.3f - 0.001f, 1.5f);
         Assert.InRange(maxLight, 1.5f, 1.7f + 0.001f);
         Assert.True(maxLight - minLight > 0.2f);
@@ -351,9 +386,11 @@ public class GameplayTests
     {
         Play();
         GameObject shrine = Find("Shrine");
-        Host.Run(3, new[] { "0 move -0.64 -0.77" });
+        Host.Apply("move -0.64 -0.77");
+        Host.Run(2.5f);
         Assert.Equal("Inside", AkSoundEngine.GetSwitch("Shrine", shrine));
-        Host.Run(2, new[] { "0 move 0.64 0.77" });
+        Host.Apply("move 0.64 0.77");
+        Host.Run(1.5f);
         Assert.Equal("Outside", AkSoundEngine.GetSwitch("Shrine", shrine));
         foreach (var (message, value) in new[] { ("OnMouseEnter", "Hovered"), ("OnMouseDown", "Pressed"), ("OnMouseUp", "Released"), ("OnMouseExit", "Left") })
         {

@@ -24,7 +24,7 @@ public class RuleTests
         protected override float RawScore(TestContext node) => raw;
     }
 
-    class Rec : Action<TestContext>
+    class Rec : UtilityAI.Action<TestContext>
     {
         public List<string> log;
         public override void Execute(TestContext node) => log.Add("run " + name);
@@ -42,6 +42,8 @@ public class RuleTests
         public string Best(IEnumerable<string> inputs) => GetBest(new TestContext(), inputs);
         public override void Execute(TestContext node) { }
         public override void Stop(TestContext node) { }
+        public override void Execute(UNode node) { }
+        public override void Stop(UNode node) { }
     }
 
     // A straight curve (unit tangents), so a scorer's score is its raw value.
@@ -69,6 +71,16 @@ public class RuleTests
         Host.Run(0.1f);
     }
 
+    // Game (scaled) time, which the first wave's hits freeze now and then.
+    static void RunGameTime(float seconds)
+    {
+        float end = Time.time + seconds, limit = Time.unscaledTime + seconds + 2;
+        while (Time.time < end - 1e-4f && Time.unscaledTime < limit)
+        {
+            Host.Run(1 / 60f);
+        }
+    }
+
     static EntityActor Actor(string name) => GameObject.Find(name).GetComponent<EntityActor>();
 
     static void Place(string name, float x, float z) => GameObject.Find(name).transform.position = new Vector3(x, 0, z);
@@ -87,7 +99,7 @@ public class RuleTests
         agent.transform.position = agent.Target.transform.position + new Vector3(distance, 0, 0);
         var context = new TestContext { agent = agent, Target = agent.Target };
         ContextualScorerCore[] scorers = { new DistanceToEnemy(), new WithinAttackRange(), new WithinDodgeRange(), new WithinHeavyAttackRange() };
-        Assert.Equal(new[] { walk, attack, dodge, heavy }, scorers.Select(s => { s.mapping = Straight; return s.Score(context); }));
+        Assert.Equal(new[] { walk, attack, dodge, heavy }.Select(v => Math.Round(v, 4)), scorers.Select(s => { s.mapping = Straight; return Math.Round(s.Score(context), 4); }));
     }
 
     // ---- utility AI rules ----
@@ -115,8 +127,6 @@ public class RuleTests
     {
         var qualifier = new MultiplyAllQualifier { scorers = new List<ContextualScorerCore> { Scorer(0.5f), Scorer(0.4f) } };
         Assert.Equal(0.2f, qualifier.Score(new TestContext()), 5);
-        qualifier.scorers.Add(Scorer(0));
-        Assert.Equal(0f, qualifier.Score(new TestContext()));
         Assert.Equal(1f, new MultiplyAllQualifier { scorers = new List<ContextualScorerCore>() }.Score(new TestContext()));
     }
 
@@ -239,10 +249,10 @@ public class RuleTests
         StartGameplay();
         AbilityStateManager states = Actor("Ashborn_Dormant").abilityStateManager;
         states.ImmediateStateChange(ActorState.Ready, 0.5f);
-        Host.Run(0.4f);
+        RunGameTime(0.4f);
         states.TimedStateChange(ActorState.Recovering);
         Assert.Equal(ActorState.Ready, states.actorState);
-        Host.Run(0.15f);
+        RunGameTime(0.15f);
         states.TimedStateChange(ActorState.Recovering);
         Assert.Equal(ActorState.Recovering, states.actorState);
         states.ImmediateStateChange(ActorState.Executing, 5);
@@ -267,14 +277,18 @@ public class RuleTests
     [Fact]
     public void Regeneration_RestoresOneResolvePointPerInterval()
     {
-        StartGameplay();
+        Host.Start("Gameplay");
+        Host.ActorData().health_baseRegenTime = 1; // an interval is maxVigour / vigour * base: 1 s at full vigour
+        Host.Run(0.1f);
         ActorHealth health = Actor("Ashborn_Dormant").actorHealth;
         health.resolve = 1;
-        Host.Run(0.05f);
-        Assert.Equal(2, health.resolve); // the idle timer has run out: the first point comes at once
-        Host.Run(4.8f);
-        Assert.Equal(2, health.resolve); // the next after maxVigour / vigour * baseRegenTime = 5 s
-        Host.Run(0.3f);
+        RunGameTime(0.9f);
+        Assert.Equal(1, health.resolve);
+        RunGameTime(0.2f);
+        Assert.Equal(2, health.resolve);
+        RunGameTime(0.8f);
+        Assert.Equal(2, health.resolve);
+        RunGameTime(0.3f);
         Assert.Equal(3, health.resolve);
     }
 

@@ -15,6 +15,7 @@ namespace Example
         {
             // Prefabs the game instantiates: every enemy kind, the two input handlers and the named sprite effects.
             GameObject vashkir = Enemy<AIVashkir>("Vashkir");
+            Host.Add<UnityEngine.AI.NavMeshObstacle>(vashkir, o => o.enabled = false); // AIVashkir switches it on once downed
             GameObject vovk = Enemy<AIVovk2>("Vovk", ai => ai.Model = ai.transform.Find("Model").gameObject);
             GameObject ghoul = Enemy<AIGhoul>("Ghoul");
             GameObject keyboardInput = InputHandler("KeyboardInput"), padInput = InputHandler("PlayerInput");
@@ -104,6 +105,7 @@ namespace Example
             }
             // A shrine whose enter, exit and mouse triggers each set its switch.
             GameObject shrine = Obj("Shrine", null, -5, 0, -6);
+            shrine.layer = 2; // Ignore Raycast: the ground and wall rays pass through its trigger
             Host.Add<BoxCollider>(shrine, c => { c.isTrigger = true; c.center = new Vector3(0, 1.5f, 0); c.size = new Vector3(4, 3, 4); });
             Mesh(Obj("Model", shrine.transform, 0, 1, 0));
             AkTriggerEnter enter = Host.Add<AkTriggerEnter>(shrine);

@@ -86,7 +86,7 @@ namespace UnityEngine
             float dot = Mathf.Clamp(Dot(a, b), -1f, 1f);
             if (dot > 1f - kEpsilon) return MoveTowards(current, target, maxMagnitudeDelta);
             Vector3 ortho = b - a * dot;
-            if (dot < -1f + kEpsilon) ortho = Cross(a, MathF.Abs(a.x) < 0.9f ? right : up);
+            if (dot < -1f + kEpsilon) ortho = Cross(a, MathF.Abs(a.y) < 0.9f ? up : right); // level vectors turn about the vertical
             float turn = MathF.Min(maxRadians, MathF.Acos(dot));
             Vector3 dir = a * MathF.Cos(turn) + ortho.normalized * MathF.Sin(turn);
             float d = tm - cm;
