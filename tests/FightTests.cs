@@ -94,6 +94,9 @@ public class FightTests : IDisposable
     {
         SendVashkirAway();
         foe.transform.position = new Vector3(0, 0, 40);
+        // Player 2 as well: player 1's trigger targeting (ActorTargetingOld) locks on to any actor in its sphere, ally
+        // included, and a locked actor turns toward its ActorTargeting target instead of the stick.
+        Actor("Player2").transform.position = new Vector3(-20, 0, -20);
         Vector3 start = p1.transform.position;
         Assert.False(AkSoundEngine.IsPlaying("Lumpo_Movement"));
 
@@ -252,7 +255,11 @@ public class FightTests : IDisposable
         v.transform.position = new Vector3(0, 0, -40);
         Assert.True(RunUntil(0.2f, () => p1.actorTargeting.Target != v.gameObject), "a far foe is dropped");
 
+        // ActorAttackTargeting takes the actor whose collider enters its cone, and any exit (player 2's, above) clears it;
+        // the foe at 2.6 still touches the cone, so it steps away first and then comes into the cone in front.
         Host.Apply("move 0 0");
+        foe.transform.position = p1.transform.position - p1.transform.forward * 6;
+        Host.Run(0.1f);
         foe.transform.position = p1.transform.position + p1.transform.forward * 1.4f;
         Host.Run(0.2f);
         Assert.Equal(foe.gameObject, p1.GetComponentInChildren<ActorAttackTargeting>().Target);
@@ -360,6 +367,7 @@ public class FightTests : IDisposable
     [Fact]
     public void DownedActorIgnoresFurtherHitsAndIsDroppedAsTarget()
     {
+        SendVashkirAway(); // else player 1 locks on and turns to it once the downed foe is dropped, and the next blow misses
         foe.transform.position = new Vector3(0, 0, 1.4f);
         foe.actorHealth.health = 1;
         foe.actorHealth.resolve = 0;
@@ -369,14 +377,20 @@ public class FightTests : IDisposable
         Assert.True(foe.isDead());
         float health = foe.actorHealth.health;
 
-        Assert.True(RunUntil(2, () => p1.abilityStateManager.actorState == ActorState.Ready));
-        Tap("Attack");
-        Host.Run(0.6f);
-        Assert.Equal(health, foe.actorHealth.health);
-        Assert.Equal(foe.statusDowned, foe.activeAbility);
-
+        // ActorTargeting drops a downed target it meets in its loop over Blackboard.Actors, so player 1 steers
+        // before the next death check (about once a second) takes the foe off that list.
         Host.Apply("move 0 1");
         Assert.True(RunUntil(0.2f, () => p1.actorTargeting.Target != foe.gameObject), "player 1 still locks the downed foe");
+        Host.Apply("move 0 0");
+
+        // The combo's next blow lands on the downed foe (also before that death check, which sends the next wave).
+        Assert.True(RunUntil(1, () => p1.abilityStateManager.actorState is ActorState.Ready or ActorState.Combo));
+        Tap("Attack");
+        Assert.True(RunUntil(1, () => p1.abilityStateManager.actorState == ActorState.Executing));
+        Assert.True(p1.attackCollider.DefenceColliderInRange(foe.transform.Find("Defence Collider").GetComponent<Collider>()), "the blow reaches the downed foe");
+        Host.Run(0.4f);
+        Assert.Equal(health, foe.actorHealth.health);
+        Assert.Equal(foe.statusDowned, foe.activeAbility);
     }
 
     [Fact]
@@ -385,11 +399,12 @@ public class FightTests : IDisposable
         EntityActor v = Actor("Vashkir(Clone)");
         v.actorHealth.health = 1;
         v.actorHealth.resolve = 0;
-        // Held in front of player 1 while it attacks, until a blow gets through the Vashkir's guard or dodge.
-        for (int blow = 0; blow < 3 && v.activeAbility != v.statusDowned; blow++)
+        // Held in front of player 1 while it attacks, until a blow gets through the Vashkir's guard or dodge. Each blow waits
+        // until player 1 can strike again: a parried blow leaves it Exposed for a while, and presses then are ignored.
+        for (int blow = 0; blow < 5 && v.activeAbility != v.statusDowned; blow++)
         {
             Tap("Attack");
-            for (float t = 0; t < 0.8f; t += Frame)
+            for (float t = 0; t < 3 && (t < 0.8f || p1.abilityStateManager.actorState != ActorState.Ready); t += Frame)
             {
                 v.transform.position = new Vector3(0, 0, 1.4f);
                 Host.Run(Frame);
