@@ -6,9 +6,7 @@ using UnityEngine;
 
 public enum AKRESULT
 {
-    AK_NotImplemented = 0,
     AK_Success = 1,
-    AK_Fail = 2,
     AK_IDNotFound = 15,
     AK_InvalidParameter = 31
 }
@@ -17,9 +15,7 @@ public enum RTPCValue_type
 {
     RTPCValue_Default,
     RTPCValue_Global,
-    RTPCValue_GameObject,
-    RTPCValue_PlayingID,
-    RTPCValue_Unavailable
+    RTPCValue_GameObject
 }
 
 public static class AkSoundEngine
@@ -195,20 +191,12 @@ public static class AkSoundEngine
         return banks.Contains(GetIDFromString(bankName));
     }
 
-    // A state group stands on "None" until a state is set, as in Wwise.
-    public static string GetState(string stateGroup)
-    {
-        return states.TryGetValue(GetIDFromString(stateGroup), out var state) ? NameOf(state) : "None";
-    }
-
     public static string GetSwitch(string switchGroup, GameObject gameObject)
     {
         Prune();
         return gameObject != null && switches.TryGetValue(gameObject, out var groups)
             && groups.TryGetValue(GetIDFromString(switchGroup), out var value) ? NameOf(value) : null;
     }
-
-    public static int TriggersPosted => triggersPosted;
 
     public static void Reset()
     {

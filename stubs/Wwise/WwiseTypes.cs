@@ -3,7 +3,6 @@ using UnityEngine;
 
 public enum WwiseObjectType
 {
-    None = 0,
     AuxBus = 1,
     State = 8,
     StateGroup = 9,

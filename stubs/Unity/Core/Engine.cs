@@ -20,14 +20,6 @@ namespace UnityEngine
 
         public static void Frame() => Engine.Frame();
 
-        public static void Run(float seconds)
-        {
-            for (double t = 0; t < seconds - 1e-6 && !quitRequested; t += frameTime)
-            {
-                Frame();
-            }
-        }
-
         // Objects made inside are prefab assets: no lifecycle, in no scene, unseen by searches.
         public static T BuildPrefab<T>(Func<T> build)
         {

@@ -131,12 +131,6 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Walk(true).FindAll(g => g.tag == tag).ToArray();
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.Send(this, methodName, value, options);
     }
 
@@ -157,7 +151,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) => m_go.tag == tag;
         public T GetComponent<T>() => m_go.GetComponent<T>();
         public Component GetComponent(Type type) => m_go.GetComponent(type);
-        public T[] GetComponents<T>() => m_go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => m_go.GetComponentInParent<T>(includeInactive);
@@ -173,8 +166,6 @@ namespace UnityEngine
             get => m_enabled;
             set => Engine.SetEnabled(this, value);
         }
-
-        public bool isActiveAndEnabled => m_enabled && m_go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -192,14 +183,6 @@ namespace UnityEngine
                 return null;
             }
             return Engine.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
         }
 
         // Stops only the coroutine running this very enumerator (a fresh one matches nothing).

@@ -42,14 +42,7 @@ namespace UnityEngine
 
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Copy(original, null, false, null, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Copy(original, parent, false, null, null);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Engine.Copy(original, parent, worldPositionStays, null, null);
-        }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public Transform root => m_parent is null ? this : m_parent.root;
-        public int childCount => children.Count;
 
         public Vector3 localPosition
         {
@@ -80,8 +79,6 @@ namespace UnityEngine
                 return m_parent is null ? local : m_parent.localToWorldMatrix * local;
             }
         }
-
-        public void SetParent(Transform p) => SetParent(p, true);
 
         // worldPositionStays keeps the world pose (and lossy scale) under the new parent.
         public void SetParent(Transform p, bool worldPositionStays)
@@ -169,8 +166,6 @@ namespace UnityEngine
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
 
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 

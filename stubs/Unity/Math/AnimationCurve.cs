@@ -32,18 +32,6 @@ namespace UnityEngine
             get { return k.ToArray(); }
             set { k = new List<Keyframe>(value ?? new Keyframe[0]); k.Sort((p, q) => p.time.CompareTo(q.time)); }
         }
-        public int length => k.Count;
-        public Keyframe this[int i] => k[i];
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-        public int AddKey(Keyframe key)
-        {
-            if (k.Exists(x => x.time == key.time)) return -1;
-            int i = k.FindIndex(x => x.time > key.time);
-            if (i < 0) i = k.Count;
-            k.Insert(i, key);
-            return i;
-        }
 
         public float Evaluate(float time)
         {

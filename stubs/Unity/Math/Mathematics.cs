@@ -31,6 +31,5 @@ namespace Unity.Mathematics
         }
 
         public static implicit operator UnityEngine.Quaternion(quaternion v) => v.q;
-        public static implicit operator quaternion(UnityEngine.Quaternion v) => new quaternion(v);
     }
 }

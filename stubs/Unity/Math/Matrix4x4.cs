@@ -13,26 +13,9 @@ namespace UnityEngine
         Matrix4x4(N.Matrix4x4 m) { this.m = m; }
 
         public static Matrix4x4 identity => new Matrix4x4(N.Matrix4x4.Identity);
-        public static Matrix4x4 zero => new Matrix4x4();
-
-        public float this[int row, int column]
-        {
-            get { return m[column, row]; }
-            set { m[column, row] = value; }
-        }
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) =>
             new Matrix4x4(N.Matrix4x4.CreateScale(s.x, s.y, s.z) * N.Matrix4x4.CreateFromQuaternion(q.Num) * N.Matrix4x4.CreateTranslation(pos.x, pos.y, pos.z));
-
-        public Matrix4x4 inverse => N.Matrix4x4.Invert(m, out N.Matrix4x4 r) ? new Matrix4x4(r) : zero;
-        public Matrix4x4 transpose => new Matrix4x4(N.Matrix4x4.Transpose(m));
-        public bool isIdentity => m.IsIdentity;
-
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            N.Vector4 r = N.Vector4.Transform(new N.Vector4(p.x, p.y, p.z, 1f), m);
-            return new Vector3(r.X / r.W, r.Y / r.W, r.Z / r.W);
-        }
 
         public Vector3 MultiplyPoint3x4(Vector3 p)
         {
@@ -40,15 +23,7 @@ namespace UnityEngine
             return new Vector3(r.X, r.Y, r.Z);
         }
 
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            N.Vector3 r = N.Vector3.TransformNormal(new N.Vector3(v.x, v.y, v.z), m);
-            return new Vector3(r.X, r.Y, r.Z);
-        }
-
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4(b.m * a.m);
-        public static bool operator ==(Matrix4x4 a, Matrix4x4 b) => a.m == b.m;
-        public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => a.m != b.m;
 
         public bool Equals(Matrix4x4 o) => m.Equals(o.m);
         public override bool Equals(object o) => o is Matrix4x4 x && Equals(x);

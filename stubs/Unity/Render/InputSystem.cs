@@ -13,7 +13,6 @@ namespace UnityEngine.InputSystem
         public InputActionMap(string name = null) { this.name = name; }
 
         public string name { get; }
-        public bool enabled => m_Actions.Exists(a => a.enabled);
 
         public InputAction AddAction(string name)
         {
@@ -23,7 +22,6 @@ namespace UnityEngine.InputSystem
         }
 
         public void Enable() => m_Actions.ForEach(a => a.Enable());
-        public void Disable() => m_Actions.ForEach(a => a.Disable());
     }
 
     public class InputAction
@@ -48,16 +46,6 @@ namespace UnityEngine.InputSystem
             enabled = true;
             phase = InputActionPhase.Waiting;
             s_Enabled.Add(this);
-        }
-
-        // Disabling an action in progress cancels it, as in Unity.
-        public void Disable()
-        {
-            if (!enabled) return;
-            if (phase == InputActionPhase.Started || phase == InputActionPhase.Performed) Fire(canceled, InputActionPhase.Canceled, 0f);
-            enabled = false;
-            phase = InputActionPhase.Disabled;
-            s_Enabled.Remove(this);
         }
 
         // Host hook: the most recently enabled action named "Map/Action" (or "Action" outside a map).
@@ -104,9 +92,6 @@ namespace UnityEngine.InputSystem
             }
 
             public InputActionPhase phase { get; }
-            public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
 
             // The value converted to T (e.g. Vector2 for a stick, float for a button).
             public T ReadValue<T>() where T : struct

@@ -44,7 +44,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => m_Floats[name] = value;
         public float GetFloat(string name) => m_Floats.TryGetValue(name, out float f) ? f : 0f;
         public void SetTexture(string name, Texture value) => m_Textures[name] = value;
-        public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out Texture t) ? t : null;
     }
 
     public class Texture : Object

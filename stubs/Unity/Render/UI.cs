@@ -16,8 +16,6 @@ namespace UnityEngine.Events
         List<UnityAction> Calls => m_Calls ??= new List<UnityAction>();
 
         public void AddListener(UnityAction call) => Calls.Add(call);
-        public void RemoveListener(UnityAction call) => Calls.Remove(call);
-        public void RemoveAllListeners() => Calls.Clear();
 
         public void Invoke()
         {
@@ -32,8 +30,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> Calls => m_Calls ??= new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => Calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Calls.Remove(call);
-        public void RemoveAllListeners() => Calls.Clear();
 
         public void Invoke(T0 arg0)
         {
