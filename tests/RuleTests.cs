@@ -359,8 +359,8 @@ public class RuleTests
     {
         StartGameplay();
         GameObject player = GameObject.Find("Player1"), ally = GameObject.Find("Player2"), foe = GameObject.Find("Ashborn_Dormant");
-        Assert.Same(foe, ActorIdentifier.VerifyTarget(foe.transform.Find("Defence Collider").GetComponent<Collider>(), player));
-        Assert.Null(ActorIdentifier.VerifyTarget(GameObject.Find("Terrain").GetComponent<Collider>(), player));
+        Assert.Same(foe, ActorIdentifier.VerifyTarget(foe.transform.Find("Targeting/AttackTargeting").GetComponent<Collider>(), player));
+        Assert.Null(ActorIdentifier.VerifyTarget(GameObject.Find("EnvironmentAttack").GetComponent<Collider>(), player)); // under a tree
         Assert.True(ActorIdentifier.TargetIsValid(foe, player));
         Assert.False(ActorIdentifier.TargetIsValid(player, player));
         Assert.True(ActorIdentifier.canAttack(player, foe));

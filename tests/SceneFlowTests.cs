@@ -56,14 +56,16 @@ public class SceneFlowTests
             Assert.Contains(item + " Selected", log.ToString());
         }
 
-        // Trees drift right at one unit a second; the one nearest x = 13 goes and new ones come.
-        Transform line = GameObject.Find("TreeLine").transform;
+        // Trees drift right at one unit a second (the hills at 0.15); the one nearest x = 13 goes past it and is
+        // removed, and a new tree comes every 1 to 5 seconds.
+        Transform line = GameObject.Find("TreeLine").transform, hills = GameObject.Find("Hills").transform;
         Transform first = line.GetChild(0), last = line.GetChild(2);
-        float x = first.position.x;
+        float x = first.position.x, hillsX = hills.position.x;
         Host.Run(6);
         Assert.InRange(first.position.x - x, 5.9f, 6.1f);
+        Assert.InRange(hills.position.x - hillsX, 0.85f, 0.95f);
         Assert.True(last == null);
-        Assert.Contains(line.Cast<Transform>(), t => t.name == "TitleTree(Clone)");
+        Assert.InRange(line.Cast<Transform>().Count(t => t.name == "TitleTree(Clone)"), 1, 6);
 
         Host.Apply("send PlayButton onClick");
         Assert.False(AkSoundEngine.IsPlaying("TitleMusic"));
@@ -76,7 +78,8 @@ public class SceneFlowTests
     }
 
     [Theory]
-    [InlineData("Opening", "", 8.5f, "Intro")]                                    // after its 8 s transition
+    [InlineData("Opening", "", 7.5f, "Opening")]                                  // its 8 s transition still runs
+    [InlineData("Opening", "", 8.5f, "Intro")]
     [InlineData("Intro", "", 5, "Intro")]                                         // the 6 s video still plays
     [InlineData("Intro", "", 8.5f, "TitleScreen")]                                // video, fade, next scene
     [InlineData("Intro", "0.5 action Menu/Yes", 1, "TitleScreen")]                // MenuManager's skip
