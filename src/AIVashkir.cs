@@ -869,6 +869,8 @@ public class AIVashkir : MonoBehaviour
             grappleBehaviour = false;
             idleBehaviour = true;
             wasDormant = true;
+            // Idle stands still: the move input a dodge or move left behind is cleared.
+            actorInput.direction = Vector3.zero;
         }
         else if (!isDormant && wasDormant)
         {

@@ -136,6 +136,10 @@ public class AbilityInteract : Ability
                 if (actorManager.actorInput.abilityDodgeHeld)
                 {
                     exeAction = ExecutingAction.Cancel;
+                    // Letting go: the captive recovers once toggle is off, and the hit list is
+                    // cleared as OnRecovery does, so the same foe can be grabbed again.
+                    toggle = false;
+                    attackCollider.ResetAttackCollider();
                     ImmediateStateChange(ActorState.Combo, actorData.abilityInteract_comboTime);
                 }
                 else if (actorManager.actorInput.abilityAttackHeld)

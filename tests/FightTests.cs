@@ -198,8 +198,9 @@ public class FightTests : IDisposable
     }
 
     [Fact]
-    public void Grapple_InteractCapturesFoeInFrontThenInteractKicksItAway()
+    public void Grapple_InteractCapturesFoeInFrontDodgeLetsGoThenInteractKicksItAway()
     {
+        SendVashkirAway();
         foe.transform.position = new Vector3(0, 0, 1.4f);
         Host.Apply("press Interact");
         Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
@@ -208,6 +209,18 @@ public class FightTests : IDisposable
         Assert.True(Vector3.Dot(p1.transform.forward, foe.transform.position - p1.transform.position) > 0, "in front");
         Assert.True(Vector3.Distance(foe.transform.position, hold) < 1.5f, "held at " + foe.transform.position + ", hold point " + hold);
 
+        Host.Apply("release Interact");
+        Host.Run(0.1f);
+        Host.Apply("press Dodge");
+        Assert.True(RunUntil(0.5f, () => foe.activeAbility != foe.statusCaptured), "Dodge lets go");
+        Host.Apply("release Dodge");
+
+        // The same foe can be grabbed again.
+        Assert.True(RunUntil(2, () => p1.abilityStateManager.actorState == ActorState.Ready));
+        foe.transform.position = p1.transform.position + p1.transform.forward * 1.4f;
+        Host.Apply("press Interact");
+        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured), "grabbed again");
+        Host.Run(0.5f);
         Host.Apply("release Interact");
         Host.Run(0.1f);
         Host.Apply("press Interact");
@@ -446,10 +459,16 @@ public class FightTests : IDisposable
         AIVashkir ai = v.GetComponent<AIVashkir>();
         CrowdControlAI zone = Object.FindObjectOfType<CrowdControlAI>();
         v.transform.position = zone.transform.position + Vector3.right * (zone.zoneRange + 5);
+        ai.StopAllCoroutines(); // no move routine steers it
+        ai.StartCoroutine(ai.DodgeENTERRoutine()); // a dodge leaves its move input behind
         Host.Run(Frame);
         Assert.True(ai.isDormant);
         Assert.Contains(v.gameObject, zone.dormantAIs);
         Assert.True(ai.idleBehaviour && !ai.movementBehaviour && !ai.attackBehaviour);
+        Host.Run(2); // the dodge and its slide end
+        Vector3 at = v.transform.position;
+        Host.Run(1);
+        Assert.True(Vector3.Distance(at, v.transform.position) < 0.1f, "a dormant Vashkir stands still, but went " + at + " to " + v.transform.position);
 
         v.transform.position = zone.transform.position + Vector3.right * 2;
         Host.Run(Frame * 2);
