@@ -339,6 +339,10 @@ namespace Example
         {
             var sb = new StringBuilder();
             sb.AppendLine("-- dump t=" + Time.time.ToString("0.00", Inv) + " scene=" + SceneManager.GetActiveScene().name + (objectName != null ? " object=" + objectName : ""));
+            if (EngineHost.gizmos)
+            {
+                sb.AppendLine("gizmos: " + Gizmos.drawCount + " drawn last frame");
+            }
             List<GameObject> tops = EngineHost.AllObjects().Where(g => objectName == null ? g.transform.parent == null : g.name == objectName).ToList();
             foreach (GameObject go in tops)
             {
@@ -383,6 +387,16 @@ namespace Example
                     foreach (var (n, v) in Fields(value))
                     {
                         sb.Append(' ').Append(n).Append('=').Append(Fmt(v));
+                    }
+                    sb.AppendLine();
+                }
+                // A renderer's materials, with the values set on them (the dump does not make the renderer's own copies).
+                foreach (Material m in c is Renderer r ? r.sharedMaterials.Where(m => m != null && m.values.Any()) : new Material[0])
+                {
+                    sb.Append("    material ").Append(m.name).Append(':');
+                    foreach (var (name, value) in m.values)
+                    {
+                        sb.Append(' ').Append(name).Append('=').Append(Fmt(value));
                     }
                     sb.AppendLine();
                 }

@@ -126,7 +126,6 @@ public class SceneFlowTests
         Host.Start("Gameplay");
         Host.Run(1);
         Host.Apply("gizmos on");
-        Gizmos.drawCount = 0;
         Host.Run(1 / 60f);
         // Per frame: a cube per collider display, the 63-segment zone circle, the camera's sphere and centre line,
         // the listener's cube and line, a line per billboard, the obstruction ray, a target line per actor and a

@@ -49,12 +49,16 @@ namespace Example
             }
             Host.Add<ParallaxTreeGen>(treeLine, g => { g.treePrefab = treePrefab; g.parallaxEffect = 0; });
 
-            // Editor tool: ticking PressRandomise in the inspector re-rolls these trees.
+            // Editor tool: ticking PressRandomise in the inspector re-rolls these trees; their trunk colliders show as gizmos.
             GameObject grove = Host.Make("TreeRandomiser");
             grove.transform.position = new Vector3(0, 0, 8);
             for (int i = 0; i < 4; i++)
             {
-                Host.Add<MeshRenderer>(Host.Make("Tree" + (i + 1), grove.transform)).transform.localPosition = new Vector3(i * 3 - 4.5f, 0, 0);
+                GameObject tree = Host.Make("Tree" + (i + 1), grove.transform);
+                tree.transform.localPosition = new Vector3(i * 3 - 4.5f, 0, 0);
+                Host.Add<MeshRenderer>(tree);
+                Host.Add<BoxCollider>(tree, c => { c.center = new Vector3(0, 1, 0); c.size = new Vector3(0.5f, 2, 0.5f); });
+                Host.Add<CubeColliderDisplay>(tree);
             }
             Host.Add<TreeRandomiser>(grove, t => t.PrefabType = treePrefab);
 

@@ -595,6 +595,7 @@ namespace UnityEngine
             }
             if (EngineHost.gizmos)
             {
+                Gizmos.drawCount = 0; // counts one frame's draws
                 Broadcast("OnDrawGizmos", true);
             }
             for (int i = 0; i < destroys.Count;)

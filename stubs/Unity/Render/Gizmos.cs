@@ -4,6 +4,7 @@ namespace UnityEngine
     // Draws nothing; counts the draw calls made.
     public static class Gizmos
     {
+        // What the last frame that drew gizmos drew.
         public static int drawCount;
         public static Color color = Color.white;
         public static Matrix4x4 matrix = Matrix4x4.identity;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's renderers, materials, textures, sprites and lights (UnityEngine), for running the game's scripts without Unity.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -44,6 +45,10 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => m_Floats[name] = value;
         public float GetFloat(string name) => m_Floats.TryGetValue(name, out float f) ? f : 0f;
         public void SetTexture(string name, Texture value) => m_Textures[name] = value;
+
+        // The values set on this material, by property name, for the host's inspector dump.
+        public IEnumerable<(string, object)> values => m_Floats.Select(p => (p.Key, (object)p.Value))
+            .Concat(m_Colors.Select(p => (p.Key, (object)p.Value))).Concat(m_Textures.Select(p => (p.Key, (object)p.Value)));
     }
 
     public class Texture : Object
