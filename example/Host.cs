@@ -391,14 +391,17 @@ namespace Example
                     sb.AppendLine();
                 }
                 // A renderer's materials, with the values set on them (the dump does not make the renderer's own copies).
-                foreach (Material m in c is Renderer r ? r.sharedMaterials.Where(m => m != null && m.values.Any()) : new Material[0])
+                if (c is Renderer r)
                 {
-                    sb.Append("    material ").Append(m.name).Append(':');
-                    foreach (var (name, value) in m.values)
+                    foreach (Material m in r.sharedMaterials.Where(m => m != null && m.values.Any()))
                     {
-                        sb.Append(' ').Append(name).Append('=').Append(Fmt(value));
+                        sb.Append("    material ").Append(m.name).Append(':');
+                        foreach (var (name, value) in m.values)
+                        {
+                            sb.Append(' ').Append(name).Append('=').Append(Fmt(value));
+                        }
+                        sb.AppendLine();
                     }
-                    sb.AppendLine();
                 }
             }
             foreach (Transform child in go.transform)
