@@ -62,7 +62,11 @@ public class AIDormant : MonoBehaviour
 
     void ClosestTarget()
     {
-        // Throws at Start when no enemy actor exists.
+        // With no enemy actor the target stays unset.
+        if (Enemies.Count == 0)
+        {
+            return;
+        }
         GameObject temp = Enemies[0];
         foreach (GameObject enemy in Enemies)
         {

@@ -97,12 +97,12 @@ public class AIGhoul : MonoBehaviour
             actorManager.actorTargeting.Target = Target;
         }
 
-        if (notInRangeNode.nodeState == NodeStates.RUNNING)
+        if (Target != null && notInRangeNode.nodeState == NodeStates.RUNNING)
         {
             Debug.Log("Moving to Target");
             MoveToTarget();
         }
-        else if (notInRangeNode.nodeState == NodeStates.SUCCESS)
+        else if (Target != null && notInRangeNode.nodeState == NodeStates.SUCCESS)
         {
             Debug.Log("Zombie attacks");
             animator.SetBool("Attack", true);
@@ -134,10 +134,11 @@ public class AIGhoul : MonoBehaviour
     void FindActors()
     {
         Actors = GameObject.FindGameObjectsWithTag("Actor");
+        // Each search starts from an empty list, so no actor is added twice and no destroyed one
+        // stays.
+        Enemies.Clear();
         foreach (GameObject actor in Actors)
         {
-            // Enemies is appended to on each call without clearing, so repeated searches can add
-            // the same actor again.
             if (actor.GetComponent<EntityActor>().team != actorManager.team)
             {
                 Enemies.Add(actor);
@@ -147,7 +148,11 @@ public class AIGhoul : MonoBehaviour
 
     void ClosestTarget()
     {
-        // Throws when Enemies is empty.
+        // With no enemy the target stays unset.
+        if (Enemies.Count == 0)
+        {
+            return;
+        }
         GameObject temp = Enemies[0];
         foreach (GameObject enemy in Enemies)
         {

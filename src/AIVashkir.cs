@@ -879,6 +879,7 @@ public class AIVashkir : MonoBehaviour
             heavyAttackBehaviour = true;
             defendBehaviour = true;
             dodgeBehaviour = true;
+            grappleBehaviour = true;
             idleBehaviour = false;
             wasDormant = false;
         }

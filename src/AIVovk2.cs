@@ -64,11 +64,12 @@ public class AIVovk2 : MonoBehaviour
     private bool attackRunning;
     int loops;
     int count;
+    int route;
     IEnumerator AttackRoutine()
     {
         count = 0;
-        // Integer Random.Range excludes the max, so loops is 1 to 3. The StopAllCoroutines call at
-        // count == loops ends the routine after that many attacks.
+        // Integer Random.Range excludes the max, so loops is 1 to 3. The routine ends at
+        // count == loops, after that many attacks.
         loops = Random.Range(1, 4);
         while (count <= loops)
         {
@@ -79,9 +80,8 @@ public class AIVovk2 : MonoBehaviour
             {
                 report("Loop finished.");
                 attackRunning = false;
-                // This stops every coroutine on this component, including any Execute,
-                // AttackRetreat or Move chain that is waiting here.
-                StopAllCoroutines();
+                // Only this routine ends; an Execute or AttackRetreat chain waiting on it goes on.
+                yield break;
             }
             // The wait scales with loops: 3 loops wait 0.6 s between attacks.
             yield return new WaitForSeconds(0.2f * loops);
@@ -89,8 +89,9 @@ public class AIVovk2 : MonoBehaviour
     }
     IEnumerator DodgeRoutine()
     {
-        // Integer Range(1, 2) always returns 1, so the dodge always fires.
-        loops = UnityEngine.Random.Range(1,2);
+        // Integer Range(1, 2) always returns 1, so the dodge always fires. A local, so that the
+        // attack routine's loops are left alone.
+        int loops = UnityEngine.Random.Range(1,2);
         if(loops == 1)
         {
             actorInput.OnAbility(actorManager.dodge);
@@ -105,9 +106,9 @@ public class AIVovk2 : MonoBehaviour
         // running.
         if (!attackRunning)
         {
+            attackRunning = true;
             StartCoroutine(AttackRoutine());
             StartCoroutine(DodgeRoutine());
-            attackRunning = true;
         }
         // Aims 8 units behind the target's facing. The direction is set once and held through the
         // wait.
@@ -115,7 +116,11 @@ public class AIVovk2 : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         yield return StartCoroutine(DodgeRoutine());
         report("Vovk attacks and retreats");
-        yield return StartCoroutine(AttackRoutine());
+        if (!attackRunning)
+        {
+            attackRunning = true;
+            yield return StartCoroutine(AttackRoutine());
+        }
         report("Vovk finished AttackRetreatCoroutine");
         
         
@@ -130,9 +135,10 @@ public class AIVovk2 : MonoBehaviour
         float progress = 0;
         Vector3 startPos = transform.position;
         Vector3 targetPos = waypoints[index];
-            // This loop never exits by itself, so a caller yielding on it waits until the
-            // coroutines are stopped.
-            while (true)
+        // A newer route ends this one, so only one steers at a time.
+        int mine = ++route;
+            // The loop ends a second after the last waypoint, or when a newer route starts.
+            while (mine == route)
             {
                 // Progress grows faster the farther away the point is. At 4 units and 60 fps it
                 // gains about 0.067 per frame.
@@ -142,15 +148,15 @@ public class AIVovk2 : MonoBehaviour
                 {
                     progress = 0;
                     index++;
-                    // With two waypoints, index 1 already meets Count - 1. It resets to 0, so only
-                    // the first waypoint is steered to.
-                    if (index >= waypoints.Count - 1)
+                    // Each waypoint is steered to in turn; after the last the route is done.
+                    if (index >= waypoints.Count)
                     {
                         index = 0;
                         startPos = transform.position;
-                        targetPos = waypoints[index];
                         yield return new WaitForSeconds(1f);
+                        yield break;
                     }
+                    targetPos = waypoints[index];
                 }
                 yield return null;
             }
@@ -168,12 +174,12 @@ public class AIVovk2 : MonoBehaviour
             FindActors();
             ClosestTarget();
         }
-        if (notInRangeNode.nodeState == NodeStates.SUCCESS)
+        if (Target != null && notInRangeNode.nodeState == NodeStates.SUCCESS)
         {
             report("Vovk trying to find a way around");
             yield return StartCoroutine(MoveRoutine());
         }
-        else if (notInRangeNode.nodeState == NodeStates.FAILURE)
+        else if (Target != null && notInRangeNode.nodeState == NodeStates.FAILURE)
         {
             report("Vovk starts AttackRetreatCoroutine");
             yield return StartCoroutine(AttackRetreatRoutine());
@@ -190,9 +196,10 @@ public class AIVovk2 : MonoBehaviour
     }
     void FindActors()
     {//this brings into the scene context
-        // Enemies is appended to and never cleared, so repeated searches add the same actors
-        // again.
+        // Each search starts from an empty list, so no actor is added twice and no destroyed one
+        // stays.
         Actors = GameObject.FindGameObjectsWithTag("Actor"); //all actors being grabbed
+        Enemies.Clear();
         foreach (GameObject item in Actors)
         {
             if (item.GetComponent<EntityActor>().team != actorManager.team)
@@ -203,7 +210,11 @@ public class AIVovk2 : MonoBehaviour
     }
     void ClosestTarget()
     {
-        // Throws if Enemies is empty.
+        // With no enemy the target stays unset.
+        if (Enemies.Count == 0)
+        {
+            return;
+        }
         GameObject closest = Enemies[0];
         foreach (GameObject item in Enemies)
         {

@@ -197,8 +197,8 @@ public class Blackboard : MonoBehaviour
     public void TriggerVictory() //its a victory for Xenor and Dara
     {
         dynamicScore = false;
-        // Clearing dynamicScore here is overwritten by ChangeMusic on the next Update once the
-        // wave is above 2.
+        // Update stops, so that ChangeMusic does not put the wave music back over the victory.
+        enabled = false;
         wwiseGlobal.GetComponent<AkVictory>().triggerDelegate(this.gameObject);
     }
     public void CheckHumans()

@@ -43,10 +43,10 @@ public class GameManager : MonoBehaviour
         AkSoundEngine.PostEvent("Ambience", Wwise);
 
 
-        // The counter is reset for every object, so it never exceeds 1.
+        // The counter runs over all objects, so every WwiseGlobal after the first is destroyed.
+        int i = 0;
         foreach (GameObject obj in FindObjectsOfType(typeof(GameObject)) as GameObject[])
         {
-            int i = 0;
             if (obj.name == "WwiseGlobal")
             {
                 i++;

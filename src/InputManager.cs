@@ -34,9 +34,10 @@ public class InputManager : MonoBehaviour
 
     void StartingInputs()
     {
-        // Counts all actors, AI included, so the index tracks actor position; more than 4 actors
-        // overflow the array.
+        // Counts all actors, AI included, so the index tracks actor position; the array has a slot
+        // for each actor.
         int it = 0;
+        playerInputs = new PlayerInputHandler[Blackboard.Actors.Count];
 
         foreach (GameObject _actor in Blackboard.Actors)
         {

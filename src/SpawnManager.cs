@@ -75,7 +75,7 @@ public class SpawnManager : MonoBehaviour
 
         if(Waves.Length == 0)
         {
-            totalWaves = 1;
+            totalWaves = -1;
         }
         else
         {

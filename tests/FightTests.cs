@@ -314,13 +314,19 @@ public class FightTests : IDisposable
         AIGhoul ghoulAI = ghoul.GetComponent<AIGhoul>();
         AIDormant dormantAI = foe.GetComponent<AIDormant>();
         Vector3 dormantAt = foe.transform.position;
-        float vovkStart = 0, vovkAttackAt = -1, vovkAfter = 0, ghoulStart = 0, ghoulAttackAt = -1;
+        float vovkStart = 0, vovkAttackAt = -1, vovkAfter = 0, ghoulStart = 0, ghoulAttackAt = -1, behind = 9;
+        int executed = 0;
+        vovkAI.onTreeExecuted += () => executed++;
 
         RunUntil(8, () =>
         {
             if (vovkAI.Target != null && vovkStart == 0)
             {
                 vovkStart = Dist(vovk, vovkAI.Target);
+            }
+            if (vovkAttackAt < 0 && vovkAI.waypoints.Count == 2)
+            {
+                behind = Mathf.Min(behind, Vector3.Distance(vovk.transform.position, vovkAI.waypoints[1]));
             }
             if (ghoulAI.Target != null && ghoulStart == 0)
             {
@@ -344,6 +350,8 @@ public class FightTests : IDisposable
         Assert.Equal(p1.gameObject, vovkAI.Target);
         Assert.True(vovkAttackAt >= 0 && vovkAttackAt < vovkStart - 2, $"Vovk attacks close: from {vovkStart} to {vovkAttackAt}");
         Assert.True(vovkAfter > vovkAttackAt + 2, "Vovk retreats to " + vovkAfter);
+        Assert.True(behind < 1, "Vovk's route reaches its second waypoint, behind the target: " + behind);
+        Assert.True(executed >= 4, "each evaluation's chain runs to its end: " + executed);
         Assert.Equal(Actor("Player2").gameObject, ghoulAI.Target);
         Assert.True(ghoulAttackAt >= 0 && ghoulAttackAt < ghoulStart, $"Ghoul walks from {ghoulStart} and attacks at {ghoulAttackAt}");
 
@@ -352,9 +360,44 @@ public class FightTests : IDisposable
         dormantAI.MoveToT(dormantAt + Vector3.right * 5);
         Host.Run(1);
         Assert.True(foe.transform.position.x > dormantAt.x + 0.5f, "and moves when told");
+
+        // Far from its foes, the Vovk's attack chains run out and leave no attack flagged as running.
+        vovk.transform.position = new Vector3(40, 0, 40);
+        Host.Run(4);
+        Assert.False((bool)typeof(AIVovk2).GetField("attackRunning", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(vovkAI));
     }
 
     // ---- Rules the jobs rest on ----
+
+    [Fact]
+    public void BehaviourTreeAIs_WithoutFoesFindNoTarget_ThenTakeTheNearestLiveFoe()
+    {
+        var log = new StringWriter();
+        Console.SetOut(log);
+        SendVashkirAway();
+        p1.team = Team.TeamB;
+        Actor("Player2").team = Team.TeamB;
+        AIVovk2 vovkAI = Spawn<AIVovk2>(new Vector3(4, 0, 0)).GetComponent<AIVovk2>();
+        AIGhoul ghoulAI = Spawn<AIGhoul>(new Vector3(3, 0, 2)).GetComponent<AIGhoul>();
+        AIDormant dormantAI = Object.Instantiate(foe.gameObject, new Vector3(0, 0, 5), Quaternion.identity).GetComponent<AIDormant>();
+        dormantAI.Target = null; // both copied from the original; the copy's Start has not run yet
+        dormantAI.Enemies.Clear();
+        Host.Run(2.5f);
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.True(vovkAI.Target == null && ghoulAI.Target == null && dormantAI.Target == null);
+
+        // Foes again: both take player 1, the nearest; once it is gone, both take the live player 2.
+        p1.team = Team.TeamA;
+        Actor("Player2").team = Team.TeamA;
+        Assert.True(RunUntil(2, () => vovkAI.Target == p1.gameObject && ghoulAI.Target == p1.gameObject));
+        Object.Destroy(p1.gameObject);
+        Host.Run(Frame);
+        Assert.True(RunUntil(3, () => vovkAI.Target != null && ghoulAI.Target != null));
+        Assert.Equal("Player2", vovkAI.Target.name);
+        Assert.Equal("Player2", ghoulAI.Target.name);
+        Assert.DoesNotContain("Exception", log.ToString());
+        Console.SetOut(TextWriter.Null);
+    }
 
     [Fact]
     public void ComboChainsOnlyInsideTheWindowAndNotPastTheLastEntry()
@@ -473,6 +516,6 @@ public class FightTests : IDisposable
         v.transform.position = zone.transform.position + Vector3.right * 2;
         Host.Run(Frame * 2);
         Assert.False(ai.isDormant);
-        Assert.True(!ai.idleBehaviour && ai.movementBehaviour && ai.attackBehaviour);
+        Assert.True(!ai.idleBehaviour && ai.movementBehaviour && ai.attackBehaviour && ai.grappleBehaviour);
     }
 }

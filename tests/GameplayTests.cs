@@ -98,6 +98,21 @@ public class GameplayTests
         Assert.Equal(3, spawner.currentWave);
         Assert.True(Find("ResultCanvas").activeSelf);
         Assert.Equal(1, victories);
+        int waveMusic = 0; // the Blackboard puts no wave music back over the victory
+        Get<AkNeutral>("WwiseGlobal").triggerDelegate += _ => waveMusic++;
+        Get<AkAdvantage>("WwiseGlobal").triggerDelegate += _ => waveMusic++;
+        Get<AkDisadvantage>("WwiseGlobal").triggerDelegate += _ => waveMusic++;
+        Host.Run(0.2f);
+        Assert.Equal(0, waveMusic);
+    }
+
+    [Fact]
+    public void Waves_NoneConfigured_VictoryAtOnce()
+    {
+        Host.Start("Gameplay");
+        Get<SpawnManager>("ActorManager").Waves = new Wave[0];
+        Host.Run(0.1f);
+        Assert.True(Find("ResultCanvas").activeSelf);
     }
 
     // A wave killed faster than its spawn interval: the next wave must hold only its own enemies and still end.
@@ -304,6 +319,14 @@ public class GameplayTests
         Assert.Equal("TO ATTACK PRESS LEFT ARROW", Text("TipText"));
         Host.Run(3);
         Assert.Equal("TO HEAVY ATTACK HOLD LEFT ARROW & CHARGE", Text("TipText"));
+        // Past the last tip, the index is held at the end of the list for a while.
+        var log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        TutorialController tutorial = Object.FindObjectOfType<TutorialController>();
+        tutorial.currentMessage = tutorial.keyboardMessages.Length;
+        Host.Run(0.1f);
+        System.Console.SetOut(System.IO.TextWriter.Null);
+        Assert.DoesNotContain("IndexOutOfRange", log.ToString());
     }
 
     [Fact]
@@ -413,5 +436,26 @@ public class GameplayTests
         info.Dispose();
         info.Dispose();
         Assert.Equal(0, AkSoundEnginePINVOKE.HandleCount);
+    }
+
+    [Fact]
+    public void GameManager_DestroysASecondWwiseGlobal()
+    {
+        Host.Start("Gameplay");
+        new GameObject("WwiseGlobal");
+        Host.Run(0.1f);
+        Assert.Single(EngineHost.AllObjects(), g => g.name == "WwiseGlobal");
+    }
+
+    [Fact]
+    public void InputManager_GivesEveryHumanAnInput()
+    {
+        Host.Start("Gameplay");
+        for (int i = 0; i < 4; i++)
+        {
+            Object.Instantiate(Find("Player2"), new Vector3(2 * i, 0, 6), Quaternion.identity);
+        }
+        Host.Run(0.1f);
+        Assert.All(Get<Blackboard>("ActorManager").Actors.Where(g => g.GetComponent<EntityActor>().Human), g => Assert.NotNull(g.GetComponentInChildren<PlayerInputHandler>()));
     }
 }
