@@ -186,8 +186,8 @@ public abstract class Ability
         animator.SetInteger("ComboCount", comboCount);
         if (!triggersReset) // Triggers are reset once anim plays without being cancelled earlier.
         {
-            animator.SetTrigger("Recovering");            
             ResetAnimTriggers();
+            animator.SetTrigger("Recovering");            
             triggersReset = true;
         }
         // Once the final frame is reached, the trigger is cleared so it cannot start a second
@@ -247,9 +247,7 @@ public abstract class Ability
         animator.ResetTrigger("Executing");
         animator.ResetTrigger("Recovering");
         animator.ResetTrigger("Combo");
-        // The name used here is "PrepPrime", but OnCharging sets "PrepPrimed", so that trigger is
-        // not reset here.
-        animator.ResetTrigger("PrepPrime");
+        animator.ResetTrigger("PrepPrimed");
         animator.ResetTrigger("PrepHeavy");
         animator.ResetTrigger("ExeHeavy");
         animator.SetBool("Primed", false);

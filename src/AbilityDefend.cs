@@ -28,7 +28,7 @@ public class AbilityDefend : Ability
             abilityDirection = actorManager.actorInput.direction;
             base.OnActivation();
             animator.SetTrigger("Defend");
-            SpriteEffectCreator.instance.CreateSpriteEffect("TimingStar", actor.transform.position + new Vector3(.2f, 1.2f, 0), new Quaternion(0,0,0,0), (new Vector3(1, 1, 1)) * .25f); // Timing - circle sprite effect
+            SpriteEffectCreator.instance.CreateSpriteEffect("TimingStar", actor.transform.position + new Vector3(.2f, 1.2f, 0), Quaternion.identity, (new Vector3(1, 1, 1)) * .25f); // Timing - circle sprite effect
             // The Preparing duration is the parry window used by DefenceCheck.
             ImmediateStateChange(ActorState.Preparing, actorData.abilityDefend_parryDuration);
         }
@@ -96,7 +96,7 @@ public class AbilityDefend : Ability
     }
 
     /// <summary>
-    /// Only Preparing and Primed are handled; in any other state the hit is not applied at all.
+    /// Preparing parries and Primed deflects; in any other state the hit is applied as usual.
     /// </summary>
     public override void DefenceCheck(DamagePackage _damagePackage)
     {
@@ -122,6 +122,9 @@ public class AbilityDefend : Ability
                 actorManager.actorHealth.OnDamage(defendDamagePackage);
                 SpriteEffectCreator.instance.CreateSpriteEffect("GuardImpact", actor.transform.position + new Vector3(0, 1, 1), Quaternion.identity, Vector3.one * .2f);
                 Debug.Log("Attack Deflected!");
+                break;
+            default:
+                AbstractDefenceCheck(_damagePackage);
                 break;
         }
     }

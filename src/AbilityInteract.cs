@@ -151,8 +151,7 @@ public class AbilityInteract : Ability
                 }
                 else if (actorManager.actorInput.abilityDefendHeld)
                 {
-                    // exeAction is left unchanged, so Executing runs whichever action was last
-                    // chosen, or None, which leads to Recovering.
+                    exeAction = ExecutingAction.Turn;
                     Target.GetComponent<Rigidbody>().AddRelativeTorque(
                         new Vector3(actorManager.actorInput.direction.x * 10,0,0),
                         ForceMode.Force);

@@ -158,7 +158,7 @@ public class AbilityStateManager : MonoBehaviour
             case ActorState.Combo:
                 if (FirstFrameCheck())
                 {
-                    timingStar = SpriteEffectCreator.instance.CreateSpriteEffectReturnGameobject("TimingStar", transform.position + new Vector3(0.25f,1,0), new Quaternion(0,0,0,0), new Vector3(1,1,1)* 0.125f, gameObject);
+                    timingStar = SpriteEffectCreator.instance.CreateSpriteEffectReturnGameobject("TimingStar", transform.position + new Vector3(0.25f,1,0), Quaternion.identity, new Vector3(1,1,1)* 0.125f, gameObject);
                 }
 
                 // The timing star only lasts for the Combo window. It is destroyed when the window

@@ -17,9 +17,8 @@ public static class ActorIdentifier
     public static ActorHealth VerifyHealth(Collider _other, GameObject _default)
     {
         GameObject target = VerifyTarget(_other, _default);
-        // A null target makes GetComponent throw; VerifyTarget returns null when no tagged parent
-        // exists.
-        ActorHealth health = target.GetComponent<EntityActor>().actorHealth;
+        // VerifyTarget returns null when no tagged parent exists, and then there is no health.
+        ActorHealth health = target != null ? target.GetComponent<EntityActor>().actorHealth : null;
 
         return health;
     }
@@ -36,7 +35,7 @@ public static class ActorIdentifier
 
     public static (GameObject, bool) TargetSafeCheck(GameObject _target, GameObject _default)
     {
-        if(_target != null || (_target).name != "Nothing" || !_target.Equals(_default))
+        if(_target != null && (_target).name != "Nothing" && !_target.Equals(_default))
         {
             return (_target, true);
         }

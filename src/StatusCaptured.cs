@@ -22,14 +22,14 @@ public class StatusCaptured : Ability
     }
     private void Breakout()
     {
-        if (!InputPressed  &&  actorManager.actorInput.abilityDodgeHeld == true && actorManager.actorInput.abilityAttackHeld == true && actorManager.actorInput.abilityDefendHeld == true && actorManager.actorInput.abilityInteractHeld == true)
+        bool allHeld = actorManager.actorInput.abilityDodgeHeld == true && actorManager.actorInput.abilityAttackHeld == true && actorManager.actorInput.abilityDefendHeld == true && actorManager.actorInput.abilityInteractHeld == true;
+        if (!InputPressed  &&  allHeld)
         {
-            // Each qualifying frame brings the breakout time 0.25 s closer.
+            // Each press of all four brings the breakout time 0.25 s closer.
             breakOutLimit -= 1 / 4f;
         }
-        // InputPressed is set after the first frame and never cleared here, so only one reduction
-        // is possible per capture.
-        InputPressed = true;
+        // InputPressed stays set while all four are held, so holding them counts as one press.
+        InputPressed = allHeld;
         // breakOutLimit holds a clock time set in OnActivation, and the actor breaks out into
         // Combo once that time is in the past.
         if (breakOutLimit < StateClock.instance.GetTime())

@@ -180,6 +180,17 @@ public class FightTests : IDisposable
     }
 
     [Fact]
+    public void Defend_AHitAfterTheParryWindowLands()
+    {
+        foe.transform.position = new Vector3(0, 0, 1.4f);
+        Tap("Defend");
+        Assert.True(RunUntil(1, () => p1.abilityStateManager.actorState == ActorState.Combo));
+        foe.actorInput.OnAbility(foe.attack);
+        Assert.True(RunUntil(1, () => Flinched(p1, 1)), "player 1 is " + p1.activeAbility);
+        Assert.Equal(p1.actorData.health_maxResolve - 1, p1.actorHealth.resolve);
+    }
+
+    [Fact]
     public void Dodge_SidewaysAroundLockedTargetThenAttackMakesQuickAttack()
     {
         Assert.Equal(foe.gameObject, p1.actorTargeting.Target);
@@ -228,6 +239,21 @@ public class FightTests : IDisposable
         Host.Apply("release Interact");
         Assert.True(RunUntil(0.5f, () => Vector3.Dot(foe.RB.velocity, p1.transform.forward) > 3), "kicked away");
         Assert.True(RunUntil(2, () => foe.activeAbility != foe.statusCaptured), "let go");
+    }
+
+    [Fact]
+    public void Grapple_DefendTurnsAndKeepsTheHold()
+    {
+        SendVashkirAway();
+        foe.transform.position = new Vector3(0, 0, 1.4f);
+        Host.Apply("press Interact");
+        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        Host.Apply("release Interact");
+        Host.Run(0.1f);
+        Host.Apply("press Defend");
+        Host.Run(0.5f);
+        Assert.Equal(p1.interact, p1.activeAbility);
+        Assert.True(p1.abilityStateManager.actorState is ActorState.Primed or ActorState.Executing, "player 1 is " + p1.abilityStateManager.actorState);
     }
 
     [Fact]
@@ -450,6 +476,23 @@ public class FightTests : IDisposable
         Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
         Assert.False(RunUntil(4.5f, () => foe.activeAbility != foe.statusCaptured), $"held for its time, but {foe.activeAbility} at {Time.time}, Vashkir at {v.transform.position}");
         Assert.True(RunUntil(1.5f, () => foe.activeAbility != foe.statusCaptured), "breaks out");
+    }
+
+    [Fact]
+    public void CaptivePressingAllFourBreaksOutSooner()
+    {
+        SendVashkirAway();
+        foe.transform.position = new Vector3(0, 0, 1.4f);
+        Host.Apply("press Interact");
+        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        Host.Run(0.1f);
+        ActorInput input = foe.actorInput;
+        for (int i = 0; i < 20; i++) // ten presses of all four: 2.5 s off the 5 s
+        {
+            input.abilityDodgeHeld = input.abilityAttackHeld = input.abilityDefendHeld = input.abilityInteractHeld = i % 2 == 0;
+            Host.Run(0.05f);
+        }
+        Assert.True(RunUntil(2, () => foe.activeAbility != foe.statusCaptured), "breaks out by 3.1 s");
     }
 
     [Fact]

@@ -244,6 +244,24 @@ public class RuleTests
     }
 
     [Fact]
+    public void Recovery_SetsItsTriggerOnItsFirstTickAndAnActivationClearsACancelledCharge()
+    {
+        StartGameplay();
+        EntityActor dormant = Actor("Ashborn_Dormant");
+        dormant.attack.OnActivation();
+        dormant.abilityStateManager.ImmediateStateChange(ActorState.Recovering, 0.3f);
+        dormant.attack.OnRecovery(); // the first Recovering tick, as AbilityStateManager runs it
+        Assert.Equal(true, dormant.animator.parameters["Recovering"]);
+
+        dormant.abilityStateManager.ImmediateStateChange(ActorState.Ready);
+        dormant.heavyAttack.OnActivation(); // nothing holds Attack, so the charge is let go
+        RunGameTime(0.1f);
+        Assert.Equal(ActorState.Ready, dormant.abilityStateManager.actorState);
+        dormant.attack.OnActivation();
+        Assert.Equal(false, dormant.animator.parameters["PrepPrimed"]);
+    }
+
+    [Fact]
     public void StateChanges_TimedWaitsForTheStatesDurationImmediateDoesNot()
     {
         StartGameplay();
@@ -361,6 +379,11 @@ public class RuleTests
         GameObject player = GameObject.Find("Player1"), ally = GameObject.Find("Player2"), foe = GameObject.Find("Ashborn_Dormant");
         Assert.Same(foe, ActorIdentifier.VerifyTarget(foe.transform.Find("Targeting/AttackTargeting").GetComponent<Collider>(), player));
         Assert.Null(ActorIdentifier.VerifyTarget(GameObject.Find("EnvironmentAttack").GetComponent<Collider>(), player)); // under a tree
+        Assert.Null(ActorIdentifier.VerifyHealth(GameObject.Find("EnvironmentAttack").GetComponent<Collider>(), player));
+        Assert.Same(foe.GetComponent<EntityActor>().actorHealth, ActorIdentifier.VerifyHealth(foe.transform.Find("Targeting/AttackTargeting").GetComponent<Collider>(), player));
+        Assert.Equal((player, false), ActorIdentifier.TargetSafeCheck(null, player));
+        Assert.Equal((player, false), ActorIdentifier.TargetSafeCheck(player, player));
+        Assert.Equal((foe, true), ActorIdentifier.TargetSafeCheck(foe, player));
         Assert.True(ActorIdentifier.TargetIsValid(foe, player));
         Assert.False(ActorIdentifier.TargetIsValid(player, player));
         Assert.True(ActorIdentifier.canAttack(player, foe));
