@@ -72,13 +72,14 @@ namespace UnityEngine
             return hits.Count > 0;
         }
 
+        // As Unity gives them, in no particular order: here the order the colliders are found in.
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
-            return Cast(origin, direction, maxDistance, layerMask).ToArray();
+            return Cast(origin, direction, maxDistance, layerMask, false).ToArray();
         }
 
-        // Hits on enabled colliders' world bounds (triggers included), nearest first.
-        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+        // Hits on enabled colliders' world bounds (triggers included), nearest first unless unsorted.
+        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask, bool sorted = true)
         {
             var hits = new List<RaycastHit>();
             float len = direction.magnitude;
@@ -105,7 +106,10 @@ namespace UnityEngine
                     hits.Add(new RaycastHit { point = origin + d * tIn, normal = n, distance = tIn, collider = c });
                 }
             }
-            hits.Sort((x, y) => x.distance.CompareTo(y.distance));
+            if (sorted)
+            {
+                hits.Sort((x, y) => x.distance.CompareTo(y.distance));
+            }
             return hits;
         }
 
