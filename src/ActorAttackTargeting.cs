@@ -23,6 +23,7 @@ public class ActorAttackTargeting : MonoBehaviour
     {
         placeHolder = new GameObject();
         placeHolder.name = "Nothing";
+        Target = placeHolder;
         // Ignores the owner's own colliders, found from the grandparent down, so the actor never
         // targets itself.
         ignoreColliders = transform.parent.parent.GetComponentsInChildren<Collider>();

@@ -155,6 +155,8 @@ public class ActorMovement
         var direction = dir;
         //Creates a ray from our actor in the direction of dir
         RaycastHit[] hit = Physics.RaycastAll(actor.transform.position, dir, 1);
+        // The hits come in no particular order, so they are sorted nearest first.
+        System.Array.Sort(hit, (a, b) => a.distance.CompareTo(b.distance));
 
         Debug.DrawRay(actor.transform.position, dir, Color.green);
 
@@ -215,12 +217,12 @@ public class ActorMovement
 
     Vector3 FrontCheck()
     {
-        Debug.Log("FrontCheckInvoked: " + actorData.movement_GroundCheckOffset + new Vector3(0, 0, actorData.movement_groundCheckFront));
-        return actor.transform.position + actorData.movement_GroundCheckOffset + new Vector3(0, 0, +actorData.movement_groundCheckFront);
+        Debug.Log("FrontCheckInvoked: " + actorData.movement_GroundCheckOffset + actor.transform.forward * actorData.movement_groundCheckFront);
+        return actor.transform.position + actorData.movement_GroundCheckOffset + actor.transform.forward * actorData.movement_groundCheckFront;
     }
     Vector3 BackCheck()
     {
-        return actor.transform.position + actorData.movement_GroundCheckOffset + new Vector3(0, 0, actorData.movement_groundCheckBack);
+        return actor.transform.position + actorData.movement_GroundCheckOffset + actor.transform.forward * actorData.movement_groundCheckBack;
     }
 
     public bool IsGrounded()

@@ -42,12 +42,12 @@ public class ActorStatusRingManager : MonoBehaviour
         lookDir = new Vector3(0, 0, lookDir.z);
 
         ChargeRing.transform.rotation = Quaternion.LookRotation(lookDir, Vector3.up);
-        // The second assignment replaces the look rotation; it lays the ring flat with 90 on x and
-        // feeds raw quaternion components, not angles, into Euler.
-        ChargeRing.transform.rotation = Quaternion.Euler(90, ChargeRing.transform.rotation.y, ChargeRing.transform.rotation.z - 45);
+        // The second assignment keeps the look rotation's angles and lays the ring flat with 90 on
+        // x.
+        ChargeRing.transform.rotation = Quaternion.Euler(90, ChargeRing.transform.rotation.eulerAngles.y, ChargeRing.transform.rotation.eulerAngles.z - 45);
 
         TeamRing.transform.rotation = Quaternion.LookRotation(lookDir, Vector3.up);
-        TeamRing.transform.rotation = Quaternion.Euler(90, TeamRing.transform.rotation.y, TeamRing.transform.rotation.z + 113);
+        TeamRing.transform.rotation = Quaternion.Euler(90, TeamRing.transform.rotation.eulerAngles.y, TeamRing.transform.rotation.eulerAngles.z + 113);
     }
 
     void UpdateDirectionRing()
@@ -56,12 +56,12 @@ public class ActorStatusRingManager : MonoBehaviour
         {
             Vector3 directionTemp = actorManager.actorInput.direction;
 
-            directionTemp = new Vector3(0, 0, directionTemp.z);
+            directionTemp = new Vector3(directionTemp.x, 0, directionTemp.z);
 
             // Input with no length is skipped above, so the ring keeps its last heading when the
             // stick is released.
-            DirectionRing.transform.LookAt(directionTemp + actorManager.gameObject.transform.position, Vector3.forward);
-            DirectionRing.transform.localRotation = Quaternion.Euler(90, DirectionRing.transform.rotation.y, DirectionRing.transform.rotation.z);
+            DirectionRing.transform.LookAt(directionTemp + actorManager.gameObject.transform.position, Vector3.up);
+            DirectionRing.transform.rotation = Quaternion.Euler(90, DirectionRing.transform.rotation.eulerAngles.y, DirectionRing.transform.rotation.eulerAngles.z);
         }
     }
 

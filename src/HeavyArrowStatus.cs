@@ -32,10 +32,10 @@ public class HeavyArrowStatus : MonoBehaviour
         hits = Physics.RaycastAll(locationP, -Vector3.up, 10);
 
         Debug.DrawRay(locationP, -Vector3.up, Color.white);
-        // RaycastAll results are unordered, so the first terrain hit may not be the nearest.
+        // RaycastAll results are unordered, so the terrain hits are taken nearest first.
         if (hits.Any(hit => hit.collider.gameObject.CompareTag("Terrain")))
         {
-            RaycastHit hit = hits.First(h => h.collider.gameObject.CompareTag("Terrain"));
+            RaycastHit hit = hits.OrderBy(h => h.distance).First(h => h.collider.gameObject.CompareTag("Terrain"));
             // distanceFromGround is never assigned and stays 0, so the arrow settles on the
             // surface.
             Vector3 adjustedHeight = new Vector3(hit.point.x, hit.point.y + distanceFromGround, hit.point.z);

@@ -36,7 +36,7 @@ public class StatusCursorController : MonoBehaviour
         if(hits.Any(hit => hit.collider.gameObject.CompareTag("Terrain"))) // if raycast hit the ground
         {
             // place the status cursor just above ground - minDistanceFromGround
-            RaycastHit closestGround = hits.First(hit => hit.collider.gameObject.CompareTag("Terrain"));
+            RaycastHit closestGround = hits.OrderBy(hit => hit.distance).First(hit => hit.collider.gameObject.CompareTag("Terrain"));
             Vector3 newStatusCursorPos = new Vector3(closestGround.point.x, closestGround.point.y + minDistanceFromGround, closestGround.point.z);
             // The height adjustment eases at a fixed rate of 2 per second, separate from the move
             // speed.

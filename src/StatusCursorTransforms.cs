@@ -60,20 +60,21 @@ public class StatusCursorTransforms : MonoBehaviour
     private Vector3 GetHitPoint(Vector3 startPos, Vector3 direction)
     {
         //Create ray to find where end position will be
-        RaycastHit[] hits = Physics.RaycastAll(startPos, direction);
+        RaycastHit[] hits = Physics.RaycastAll(startPos, direction, direction.magnitude);
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         foreach (RaycastHit hit in hits)
         {
-            // Actors and the cursor itself are ignored, so the first other collider in the
-            // returned array is used.
+            // Actors and the cursor itself are ignored, so the nearest other collider along the
+            // ray is used.
             if (!(hit.collider.CompareTag("Actor") || hit.collider.CompareTag("StatusCursor")))
             {
                 Debug.Log("Ray just hit: " + hit.collider.gameObject + " = " + hit.collider.tag);
-                return hit.point + cursorOffset;
+                return hit.point;
             }
         }
 
-        // If nothing is hit, the point falls back to the ray's end, plus the offset.
-        return (startPos + direction) + cursorOffset;
+        // If nothing is hit, the point falls back to the ray's end.
+        return startPos + direction;
     }
 
     private Vector3 GetNewCursorPos(Vector3 hitPoint)

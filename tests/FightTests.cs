@@ -109,6 +109,21 @@ public class FightTests : IDisposable
         Assert.True(p1.transform.up.y > 0.99f && Mathf.Abs(p1.transform.position.y) < 0.05f, "upright on the ground: up " + p1.transform.up + " at " + p1.transform.position);
         Assert.False(p1.RB.useGravity);
         Assert.True(AkSoundEngine.IsPlaying("Lumpo_Movement"));
+
+        // Over the crate's edge (x 2.5..3.5, top at 1), facing back onto it: the front probe, half a unit ahead, finds its top.
+        Host.Apply("move -1 0");
+        p1.transform.position = new Vector3(3.7f, 1, -3);
+        p1.transform.rotation = Quaternion.Euler(0, 270, 0);
+        Host.Run(0.05f);
+        Assert.False(p1.RB.useGravity, "grounded on the crate's edge");
+
+        // Walking diagonally at two walls (the far one made first): the push follows the near wall's face, along +z.
+        Host.Apply("move 0.71 0.71");
+        (p1.transform.position, p1.transform.rotation, p1.RB.velocity) = (new Vector3(20, 0, 20), Quaternion.Euler(0, 45, 0), Vector3.zero);
+        Host.Add<BoxCollider>(Host.Make("FarWall"), c => (c.center, c.size) = (new Vector3(21.05f, 0.5f, 21.09f), new Vector3(0.9f, 3, 0.82f)));
+        Host.Add<BoxCollider>(Host.Make("NearWall"), c => (c.center, c.size) = (new Vector3(21.05f, 0.5f, 20.48f), new Vector3(0.9f, 3, 0.36f)));
+        Host.Run(0.1f);
+        Assert.True(Mathf.Abs(p1.RB.velocity.x) < 0.05f && p1.RB.velocity.z > 0.2f, "pushed " + p1.RB.velocity);
     }
 
     [Fact]
@@ -151,6 +166,18 @@ public class FightTests : IDisposable
         Assert.True(RunUntil(0.3f, () => p1.transform.position.z > z + 0.3f), "hops forward");
         Assert.True(RunUntil(2, () => Flinched(foe, 3)), "the heavy hit flinches the foe at level 3");
         Assert.Equal(Math.Max(0, resolve - p1.heavyAttack.damagePackage.power), foe.actorHealth.resolve);
+    }
+
+    [Fact]
+    public void HeavyAttack_AimArrowKeepsToTheNearestGround()
+    {
+        // A step tagged Terrain where the arrow aims, 1.7 ahead of player 1: the arrow eases up toward its top.
+        GameObject step = Host.Make("Step", null, "Terrain");
+        Host.Add<BoxCollider>(step, c => { c.center = new Vector3(0, 0.25f, 1.7f); c.size = new Vector3(1, 0.5f, 0.8f); });
+        Host.Apply("press Attack");
+        Assert.True(RunUntil(1.5f, () => p1.abilityStateManager.actorState == ActorState.Primed));
+        Host.Run(1);
+        Assert.True(p1.heavyArrowStatus.transform.position.y > 0.15f, "arrow at " + p1.heavyArrowStatus.transform.position);
     }
 
     [Fact]
@@ -277,6 +304,11 @@ public class FightTests : IDisposable
         Host.Run(0.2f);
         Assert.Equal(foe.gameObject, p1.GetComponentInChildren<ActorAttackTargeting>().Target);
         Assert.Equal(foe.gameObject, p1.GetComponentInChildren<ActorTargetingOld>().Target);
+
+        // A foe spawned above the ground: its cone has met nothing yet, and its Target is the "Nothing" placeholder.
+        EntityActor ghoul = Spawn<AIGhoul>(new Vector3(40, 3, 40));
+        Host.Run(0.05f);
+        Assert.Equal("Nothing", ghoul.GetComponentInChildren<ActorAttackTargeting>().Target?.name);
     }
 
     [Fact]

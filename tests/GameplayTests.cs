@@ -311,6 +311,10 @@ public class GameplayTests
     {
         Play(1);
         Camera cam = Camera.main;
+        // The camera looks along +z here, so the flat rings turn half round to face it (plus their art's offsets).
+        ActorStatusRingManager ring = Find("Player1").GetComponentInChildren<ActorStatusRingManager>();
+        bool Faces(GameObject r, float offset) => Vector3.Distance(r.transform.up, Quaternion.Euler(90, 180, offset) * Vector3.up) < 0.01f;
+        Assert.True(cam.transform.forward.z > 0 && Faces(ring.TeamRing, 113) && Faces(ring.ChargeRing, -45), "rings at " + ring.TeamRing.transform.eulerAngles + ", " + ring.ChargeRing.transform.eulerAngles);
         Transform bar1 = Find("Player1Bar").transform, bar2 = Find("Player2Bar").transform;
         Vector3 Screen(string actor) => cam.WorldToScreenPoint(Get<EntityActor>(actor).healthUITargetPos.position);
         Assert.True(Vector2.Distance(bar1.position, Screen("Player1")) < 20);
@@ -325,7 +329,6 @@ public class GameplayTests
 
         GameObject player1 = Find("Player1");
         Text state = player1.transform.Find("HealthUI/StateText").GetComponent<Text>();
-        ActorStatusRingManager ring = player1.GetComponentInChildren<ActorStatusRingManager>();
         Assert.Equal("Ready", state.text);
         Assert.Equal(Color.green, state.color);
         Assert.True(ring.LockOnRing.activeSelf); // the dormant Ashborn is locked
@@ -337,6 +340,39 @@ public class GameplayTests
         Host.Apply("release Attack");
         Host.Run(0.05f);
         Assert.Equal(0, ring.chargeImage.fillAmount);
+
+        // Stepping back, then right, while locked on to the Ashborn: the direction ring points along the stick, not the facing.
+        foreach (var (x, z) in new[] { (0, -1), (1, 0) })
+        {
+            Host.Apply($"move {x} {z}");
+            Host.Run(0.1f);
+            Assert.True(Vector3.Dot(ring.DirectionRing.transform.up, new Vector3(x, 0, z)) > 0.99f, "direction ring points " + ring.DirectionRing.transform.up);
+        }
+    }
+
+    [Fact]
+    public void Hud_StatusCursorsStopAtTheNearestSurface()
+    {
+        Play();
+        Transform player1 = Find("Player1").transform, cursor = player1.Find("StatusCursor");
+        StatusCursorTransforms transforms = player1.GetComponent<StatusCursorTransforms>();
+        transforms.cursorOffset = new Vector3(0, 0.1f, 0);
+        // From behind the crate (x 2.5..3.5, z -3.5..-2.5) toward a point past it: the crate's near face, raised by the offset once.
+        player1.position = new Vector3(3, 0, -5);
+        transforms.StatusCursorUpdate(Vector3.zero, new Vector3(3, 0, -1), 1);
+        Assert.True(Vector3.Distance(cursor.position, new Vector3(3, 0.725f, -3.5f)) < 0.01f, "at " + cursor.position);
+        // Ground more than half the ray's length (4) below the destination is out of reach: the ray's end is used.
+        transforms.StatusCursorUpdate(Vector3.zero, new Vector3(3, 3, -7), 1);
+        Assert.True(Vector3.Distance(cursor.position, new Vector3(3, 1.1f, -7)) < 0.01f, "at " + cursor.position);
+
+        // MoveStatusCursor keeps the cursor 1.5 above the nearest Terrain: a step's top, not the ground under it.
+        GameObject step = Host.Make("Step", null, "Terrain");
+        Host.Add<BoxCollider>(step, c => { c.center = new Vector3(5, 0.25f, -7); c.size = new Vector3(2, 0.5f, 2); });
+        for (int i = 0; i < 300; i++)
+        {
+            cursor.GetComponent<StatusCursorController>().MoveStatusCursor(new Vector3(5, 2, -7));
+        }
+        Assert.Equal(2, cursor.position.y, 2);
     }
 
     [Fact]
