@@ -115,15 +115,15 @@ public class CameraManager : MonoBehaviour
         {
             //Adjust the player offset value
             actorHeightOffsetCurrent = new Vector3(actorHeightOffsetCurrent.x, Mathf.Lerp(actorHeightOffsetCurrent.y, actorHeightOffset.y, Time.unscaledDeltaTime), actorHeightOffsetCurrent.z);
-            UpdateTargetPosition();
 
-            // An ActorZoom call moved the center; once normal tracking has run this frame the
-            // saved center is put back so the zoom lasts only while it is called each frame.
+            // An ActorZoom call moved the center; the saved center is put back before normal
+            // tracking runs, so tracking goes on from the group and its fresh center is kept.
             if (!zoomChangesReverted)
             {
                 center = previousCenter;
                 zoomChangesReverted = true;
             }
+            UpdateTargetPosition();
         }
 
         //Always update the position of the camera
@@ -302,9 +302,8 @@ public class CameraManager : MonoBehaviour
         if (team == Team.TeamA)
         {
             // Dead Actors dont get camera priority
-            if (obj.GetComponent<EntityActor>().actorHealth.health == 0)
+            if (obj.GetComponent<EntityActor>().actorHealth.health <= 0)
             {
-                // Health must be exactly 0 to count as dead.
                 return deadPartyWeight;
             }
 
@@ -316,8 +315,8 @@ public class CameraManager : MonoBehaviour
             return aiAttackingWeight;
         }
 
-        // AI that arn't attacking have same priority
-        return 1.0f;
+        // AI that arn't attacking have the low bystander priority
+        return aiBystanderWeight;
     }
 
     // Y Offset when there are other targets
@@ -399,10 +398,10 @@ public class CameraManager : MonoBehaviour
 
         yield return new WaitForSeconds(_wait);
 
-        while (impactZoom > 0)
+        while (impactZoom > 0.01f)
         {
-            // Lerp toward 0 only nears zero, and float underflow ends the loop; the final
-            // assignment snaps it.
+            // Lerp toward 0 only nears zero and would stall at a tiny value, so the loop stops
+            // below 0.01 and the final assignment snaps it.
             impactZoom = Mathf.Lerp(impactZoom, 0, Time.unscaledDeltaTime * 5);
             yield return null;
         }

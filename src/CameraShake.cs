@@ -11,6 +11,7 @@ public class CameraShake : MonoBehaviour
     public float shakeAmount = 0.05f;
 
     private float timer;
+    private Vector3 shakeOffset;
 
     void Awake()
     {
@@ -21,13 +22,17 @@ public class CameraShake : MonoBehaviour
     {
         if (timer > 0)
         {
-            // Offsets accumulate each frame and are never undone, so the transform drifts from its
-            // start position.
-            camTransform.localPosition += Random.insideUnitSphere * shakeAmount;
+            // Last frame's offset is taken back before the next is added, so the transform shakes
+            // about its position instead of drifting away.
+            camTransform.localPosition -= shakeOffset;
+            shakeOffset = Random.insideUnitSphere * shakeAmount;
+            camTransform.localPosition += shakeOffset;
             timer -= Time.deltaTime;
         }
         else
         {
+            camTransform.localPosition -= shakeOffset;
+            shakeOffset = Vector3.zero;
             // Rearmed before disabling so the next enable runs a full duration.
             timer = shakeDuration;
             this.enabled = false;

@@ -174,9 +174,14 @@ public class GameplayTests
         List<GameObject> framed = Field<List<GameObject>>(manager, "currentCameraTargets");
         Assert.Equal(new[] { "Player1", "Player2", "Ashborn_Dormant" }, framed.Select(g => g.name)); // the Vovk is still 7 away
         Assert.Contains(Spawned().Single(), Blackboard.instance.Actors);
-        float weight(GameObject g) => g.GetComponent<EntityActor>().team == Team.TeamA ? 1 : 0.9f;
-        Vector3 weighted = framed.Aggregate(Vector3.zero, (s, g) => s + g.transform.position * weight(g)) / framed.Sum(weight);
-        Assert.True(Vector3.Distance(weighted, manager.center) < 0.01f, manager.center + " vs " + weighted);
+        // Party 1 (0.8 once dead), attackers 0.9, bystanders of neither team 0.3.
+        float weight(GameObject g) => g.GetComponent<EntityActor>().team switch { Team.TeamA => g.GetComponent<EntityActor>().isDead() ? 0.8f : 1, Team.TeamB => 0.9f, _ => 0.3f };
+        void AssertWeightedCentre()
+        {
+            Vector3 weighted = framed.Aggregate(Vector3.zero, (s, g) => s + g.transform.position * weight(g)) / framed.Sum(weight);
+            Assert.True(Vector3.Distance(weighted, manager.center) < 0.01f, manager.center + " vs " + weighted);
+        }
+        AssertWeightedCentre();
 
         Assert.InRange(cam.fieldOfView, 19f, 21f); // actors spread over 3 units
         Assert.Equal(cam.fieldOfView, Get<Camera>("UICamera").fieldOfView);
@@ -196,7 +201,30 @@ public class GameplayTests
         Assert.Equal(3, manager.impactZoom, 0.1f);
         Assert.True(Vector3.Distance(cam.transform.position, manager.center) < before - 3);
         Host.Run(2);
-        Assert.True(manager.impactZoom < 0.01f);
+        Assert.Equal(0f, manager.impactZoom); // the decay ends and snaps to 0
+
+        // ActorZoom called each frame while the camera tracks: the centre still follows player 1's walk.
+        Host.Apply("move 1 0");
+        for (int i = 0; i < 30; i++)
+        {
+            manager.ActorZoom(Find("Player2"));
+            Host.Run(1 / 60f);
+        }
+        AssertWeightedCentre();
+        Host.Apply("move 0 0");
+        // A bystander of neither team and a party member killed past zero weigh low.
+        Host.Apply("set Ashborn_Dormant EntityActor.team Neutral");
+        Hit(Find("Player2"), 3);
+        Hit(Find("Player2"), 5); // health below zero
+        Host.Run(1 / 60f);
+        AssertWeightedCentre();
+
+        // With the manager off, a shake leaves the camera where it was.
+        manager.enabled = false;
+        Vector3 at = cam.transform.position;
+        Get<CameraShake>("Main Camera").enabled = true;
+        Host.Run(0.3f);
+        Assert.True(Vector3.Distance(at, cam.transform.position) < 0.001f);
     }
 
     [Fact]
