@@ -31,8 +31,8 @@ public class PlayerViewObstructionDetection : MonoBehaviour
 
         RaycastHit hit;
 
-        // Hits only the two named layers within 30 units; a hit on the player itself has a
-        // renderer and so does not fade anything back.
+        // Hits only the two named layers within 30 units; any hit but a fade-shader object, or
+        // no hit, fades the last obstruction back.
         if ((Physics.Raycast(transform.position, raycastTo, out hit, 30, ((1 << LayerMask.NameToLayer("Inanimate Object")) | (1 << LayerMask.NameToLayer("Player"))))))
         {
             GameObject thingObstructingView = hit.collider.gameObject;
@@ -45,36 +45,35 @@ public class PlayerViewObstructionDetection : MonoBehaviour
                     {
                         mustFadeBack = true;
 
+                        // A fade starts only when the obstruction changes. StopCoroutine with a
+                        // fresh enumerator stops nothing; each fade ends itself once its object
+                        // starts or stops blocking the view.
                         if (thingObstructingView != obj)
                         {
                             if (obj != null)
                             {
-                                // StopCoroutine with a fresh enumerator does not stop the running
-                                // fade, so a fade in and fade out can run on the same object at
-                                // once.
                                 StopCoroutine(FadeOut(obj));
                                 StartCoroutine(FadeIn(obj));
                             }
+                            obj = thingObstructingView;
+                            StopCoroutine(FadeIn(obj));
+                            StartCoroutine(FadeOut(obj));
                         }
-                        obj = thingObstructingView;
-                        StopCoroutine(FadeIn(obj));
-                        StartCoroutine(FadeOut(obj));
                     }
                 }
-                // Any hit with a renderer returns here; the fade back below only runs for a hit
-                // without a renderer, not for a ray that hits nothing.
-                return;
-            }
-            else
-            {
-                if (mustFadeBack)
+                if (thingObstructingView == obj)
                 {
-                    mustFadeBack = false;
-                    StopCoroutine(FadeOut(obj));
-                    StartCoroutine(FadeIn(obj));
-                    obj = null;
+                    return;
                 }
             }
+        }
+
+        if (mustFadeBack)
+        {
+            mustFadeBack = false;
+            StopCoroutine(FadeOut(obj));
+            StartCoroutine(FadeIn(obj));
+            obj = null;
         }
     }
 
@@ -92,6 +91,10 @@ public class PlayerViewObstructionDetection : MonoBehaviour
                     // A tiny wait still yields at least a frame, so each 0.1 alpha step takes one
                     // frame; a full fade takes about ten frames.
                     yield return new WaitForSeconds(0.001f);
+                    if (obj == this.obj)
+                    {
+                        yield break;
+                    }
                 }
             }
         }
@@ -110,6 +113,10 @@ public class PlayerViewObstructionDetection : MonoBehaviour
                 {
                     mat.SetFloat("_Alpha", mat.GetFloat("_Alpha") - 0.1f);
                     yield return new WaitForSeconds(0.001f);
+                    if (obj != this.obj)
+                    {
+                        yield break;
+                    }
                 }
             }
         }

@@ -142,18 +142,18 @@ public class ShaderFader : MonoBehaviour
             Color currentColor = mat.GetColor("_AlbedoColor");
             float currentOpacity = mat.GetFloat("_Opacity");
 
-            // Set the color by interpolating the dither color toward the original color and interpolate opacity towards the maximum (1)
-            mat.SetColor("_AlbedoColor", Color.Lerp(currentColor, Color.white, revertFadeSpeed));
+            // Set the color by interpolating the dither color toward the revert color and interpolate opacity towards the maximum (1)
+            mat.SetColor("_AlbedoColor", Color.Lerp(currentColor, RevertColor, revertFadeSpeed));
             mat.SetFloat("_Opacity", Mathf.Lerp(currentOpacity, 1, revertFadeSpeed));
 
-            // If the material has not reverted yet, keep the object stored; otherwise snap it to its original values
-            if (currentColor != Color.white)
+            // If the material has not reverted yet, keep the object stored; otherwise snap it to the revert color and full opacity
+            if (currentColor != RevertColor)
             {
                 IntactMaterial = false;
             }
             else
             {
-                mat.SetColor("_AlbedoColor", Color.white);
+                mat.SetColor("_AlbedoColor", RevertColor);
                 mat.SetFloat("_Opacity", 1f);
             }
         }
@@ -161,7 +161,7 @@ public class ShaderFader : MonoBehaviour
         if (IntactMaterial)
         {
             Debug.Log(_obj + " removed");
-            // Removed only when every material is back to white.
+            // Removed only when every material is back to the revert color.
             MarkedForDeletion.Add(_obj);
         }
     }

@@ -384,8 +384,12 @@ public class GameplayTests
 
         Host.Run(0.5f); // the attack's recovery
 
-        // Player 1 walks behind the pillar and the nearest tree, then away from both.
-        float Tree() => Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial.GetFloat("_Opacity");
+        // Player 1 walks behind the pillar and the nearest tree (bark coloured, its revert colour), then away from both.
+        Material Bark() => Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial;
+        float Tree() => Bark().GetFloat("_Opacity");
+        Color bark = new Color(0.6f, 0.4f, 0.2f);
+        Bark().SetColor("_AlbedoColor", bark);
+        Host.Set(Get<ShaderFader>("Main Camera"), "RevertColor", bark);
         float Pillar() => Find("Pillar").GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha");
         Light torch = Get<Light>("Torch");
         float minPillar = 1, minLight = 9, maxLight = 0;
@@ -404,9 +408,39 @@ public class GameplayTests
         Host.Run(1);
         Assert.Equal(1, Pillar(), 0.01f);
         Assert.True(Tree() > 0.9f, "tree opacity " + Tree());
+        Assert.Equal(bark.b, Bark().GetColor("_AlbedoColor").b, 0.1f);
         Assert.InRange(minLight, 1.3f - 0.001f, 1.5f);
         Assert.InRange(maxLight, 1.5f, 1.7f + 0.001f);
         Assert.True(maxLight - minLight > 0.2f);
+    }
+
+    // The pillar fades a step a frame while it hides player 1 and comes back once the watched actor is in clear view
+    // (the ray hits nothing), each fade ending the other's when cut short.
+    [Fact]
+    public void Effects_PillarFadesAStepAFrame_ComesBackWhenViewClears()
+    {
+        Play();
+        PlayerViewObstructionDetection detector = Get<PlayerViewObstructionDetection>("Main Camera");
+        float Pillar() => Find("Pillar").GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha");
+        void Watch(string actor, float seconds)
+        {
+            detector.player = Find(actor);
+            Host.Run(seconds);
+        }
+        Host.Apply("move 0.8 0.6");
+        for (int i = 0; i < 120 && Pillar() == 1; i++)
+        {
+            Host.Run(1 / 60f);
+        }
+        Host.Apply("move 0 0");
+        Host.Run(2 / 60f);
+        Assert.Equal(0.7f, Pillar(), 0.01f);
+        Watch("Ashborn_Dormant", 0.1f);
+        Assert.Equal(1, Pillar(), 0.01f);
+        Watch("Player1", 0.15f);
+        Watch("Ashborn_Dormant", 1 / 60f);
+        Watch("Player1", 0.1f);
+        Assert.Equal(0.3f, Pillar(), 0.01f);
     }
 
     [Fact]
