@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Full-screen IMGUI texture whose alpha moves toward 0 or 1 each GUI call.
+/// Full-screen IMGUI texture whose alpha moves toward 0 or 1 each frame.
 /// </summary>
 public class FadingInOut : MonoBehaviour
 {
@@ -15,9 +15,12 @@ public class FadingInOut : MonoBehaviour
 
     void OnGUI()
     {
-        // OnGUI can run several times per frame, so the fade advances faster than fadeSpeed per
-        // second.
-        alpha += fadeDirection * fadeSpeed * Time.deltaTime;
+        // OnGUI runs for several GUI events each frame, so the fade advances only on the repaint,
+        // once a frame.
+        if (Event.current.type == EventType.Repaint)
+        {
+            alpha += fadeDirection * fadeSpeed * Time.deltaTime;
+        }
         alpha = Mathf.Clamp01(alpha);
 
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
@@ -26,12 +29,12 @@ public class FadingInOut : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns fadeSpeed so callers can wait on it; at 0.5 a full fade actually takes 2 seconds.
+    /// Returns how long a full fade takes, so callers can wait on it; at 0.5 that is 2 seconds.
     /// </summary>
     public float Fade(int direction)
     {
         fadeDirection = direction;
-        return (fadeSpeed);
+        return (1 / fadeSpeed);
     }
 
     void OnSceneLoad()

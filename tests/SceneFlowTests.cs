@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -87,14 +88,25 @@ public class SceneFlowTests
     [InlineData("Intro", "0.5 send MenuManager NextMenu", 1, "TitleScreen")]
     [InlineData("Intro", "0.5 send MenuManager ChangeScene 6", 1, "Credits")]
     [InlineData("Pitch", "", 5.3f, "LoadingScene")]                               // Pitch gone, loading screen over
-    [InlineData("Pitch", "", 6, "Gameplay")]                                      // faded, loading screen unloaded
-    [InlineData("Pitch", "6.5 send SceneLoadingManager NextScene", 9, "Credits")] // the next pitch in turn
+    [InlineData("Pitch", "", 6.5f, "LoadingScene")]                               // its 2 s fade still runs
+    [InlineData("Pitch", "", 7.5f, "Gameplay")]                                   // faded, loading screen unloaded
+    [InlineData("Pitch", "7.5 send SceneLoadingManager NextScene", 11, "Credits")] // the next pitch in turn
     [InlineData("Credits", "0.5 send SceneSkipper NextScene", 1, "TitleScreen")]
     public void SceneFlow_MovesOnToTheNextScene(string scene, string script, float seconds, string expected)
     {
         Host.Start(scene);
         Host.Run(seconds, new[] { script });
         Assert.Equal(expected, Active);
+    }
+
+    // The loading screen's fader clears at fadeSpeed 0.5 a second, however many GUI events each frame has.
+    [Fact]
+    public void LoadingScreen_FadesAtItsSpeed()
+    {
+        Host.Start("LoadingScene");
+        Host.Run(1);
+        FadingInOut fader = GameObject.Find("Transition").GetComponent<FadingInOut>();
+        Assert.Equal(0.5f, (float)typeof(FadingInOut).GetField("alpha", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fader), 0.02f);
     }
 
     [Fact]

@@ -591,7 +591,12 @@ namespace UnityEngine
                 Broadcast("Update");
                 RunCoroutines();
                 Broadcast("LateUpdate");
-                Broadcast("OnGUI");
+                // As in Unity, OnGUI runs once per GUI event: a layout, then a repaint.
+                foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+                {
+                    Event.current = new Event { type = type };
+                    Broadcast("OnGUI");
+                }
             }
             if (EngineHost.gizmos)
             {

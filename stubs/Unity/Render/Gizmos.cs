@@ -25,4 +25,14 @@ namespace UnityEngine
         {
         }
     }
+
+    // The GUI event OnGUI is handling; the engine sends a layout, then a repaint, each frame.
+    public enum EventType { Layout, Repaint }
+
+    public class Event
+    {
+        public static Event current { get; internal set; }
+
+        public EventType type { get; internal set; }
+    }
 }
