@@ -189,9 +189,14 @@ public class GameplayTests
         List<GameObject> framed = Field<List<GameObject>>(manager, "currentCameraTargets");
         Assert.Equal(new[] { "Player1", "Player2", "Ashborn_Dormant" }, framed.Select(g => g.name)); // the Vovk is still 7 away
         Assert.Contains(Spawned().Single(), Blackboard.instance.Actors);
-        float weight(GameObject g) => g.GetComponent<EntityActor>().team == Team.TeamA ? 1 : 0.9f;
-        Vector3 weighted = framed.Aggregate(Vector3.zero, (s, g) => s + g.transform.position * weight(g)) / framed.Sum(weight);
-        Assert.True(Vector3.Distance(weighted, manager.center) < 0.01f, manager.center + " vs " + weighted);
+        // Party 1 (0.8 once dead), attackers 0.9, bystanders of neither team 0.3.
+        float weight(GameObject g) => g.GetComponent<EntityActor>().team switch { Team.TeamA => g.GetComponent<EntityActor>().isDead() ? 0.8f : 1, Team.TeamB => 0.9f, _ => 0.3f };
+        void AssertWeightedCentre()
+        {
+            Vector3 weighted = framed.Aggregate(Vector3.zero, (s, g) => s + g.transform.position * weight(g)) / framed.Sum(weight);
+            Assert.True(Vector3.Distance(weighted, manager.center) < 0.01f, manager.center + " vs " + weighted);
+        }
+        AssertWeightedCentre();
 
         Assert.InRange(cam.fieldOfView, 19f, 21f); // actors spread over 3 units
         Assert.Equal(cam.fieldOfView, Get<Camera>("UICamera").fieldOfView);
@@ -211,7 +216,30 @@ public class GameplayTests
         Assert.Equal(3, manager.impactZoom, 0.1f);
         Assert.True(Vector3.Distance(cam.transform.position, manager.center) < before - 3);
         Host.Run(2);
-        Assert.True(manager.impactZoom < 0.01f);
+        Assert.Equal(0f, manager.impactZoom); // the decay ends and snaps to 0
+
+        // ActorZoom called each frame while the camera tracks: the centre still follows player 1's walk.
+        Host.Apply("move 1 0");
+        for (int i = 0; i < 30; i++)
+        {
+            manager.ActorZoom(Find("Player2"));
+            Host.Run(1 / 60f);
+        }
+        AssertWeightedCentre();
+        Host.Apply("move 0 0");
+        // A bystander of neither team and a party member killed past zero weigh low.
+        Host.Apply("set Ashborn_Dormant EntityActor.team Neutral");
+        Hit(Find("Player2"), 3);
+        Hit(Find("Player2"), 5); // health below zero
+        Host.Run(1 / 60f);
+        AssertWeightedCentre();
+
+        // With the manager off, a shake leaves the camera where it was.
+        manager.enabled = false;
+        Vector3 at = cam.transform.position;
+        Get<CameraShake>("Main Camera").enabled = true;
+        Host.Run(0.3f);
+        Assert.True(Vector3.Distance(at, cam.transform.position) < 0.001f);
     }
 
     [Fact]
@@ -415,8 +443,12 @@ public class GameplayTests
 
         Host.Run(0.5f); // the attack's recovery
 
-        // Player 1 walks behind the pillar and the nearest tree, then away from both.
-        float Tree() => Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial.GetFloat("_Opacity");
+        // Player 1 walks behind the pillar and the nearest tree (bark coloured, its revert colour), then away from both.
+        Material Bark() => Find("Tree").transform.Find("Model").GetComponent<Renderer>().sharedMaterial;
+        float Tree() => Bark().GetFloat("_Opacity");
+        Color bark = new Color(0.6f, 0.4f, 0.2f);
+        Bark().SetColor("_AlbedoColor", bark);
+        Host.Set(Get<ShaderFader>("Main Camera"), "RevertColor", bark);
         float Pillar() => Find("Pillar").GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha");
         Light torch = Get<Light>("Torch");
         float minPillar = 1, minLight = 9, maxLight = 0;
@@ -435,9 +467,39 @@ public class GameplayTests
         Host.Run(1);
         Assert.Equal(1, Pillar(), 0.01f);
         Assert.True(Tree() > 0.9f, "tree opacity " + Tree());
+        Assert.Equal(bark.b, Bark().GetColor("_AlbedoColor").b, 0.1f);
         Assert.InRange(minLight, 1.3f - 0.001f, 1.5f);
         Assert.InRange(maxLight, 1.5f, 1.7f + 0.001f);
         Assert.True(maxLight - minLight > 0.2f);
+    }
+
+    // The pillar fades a step a frame while it hides player 1 and comes back once the watched actor is in clear view
+    // (the ray hits nothing), each fade ending the other's when cut short.
+    [Fact]
+    public void Effects_PillarFadesAStepAFrame_ComesBackWhenViewClears()
+    {
+        Play();
+        PlayerViewObstructionDetection detector = Get<PlayerViewObstructionDetection>("Main Camera");
+        float Pillar() => Find("Pillar").GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha");
+        void Watch(string actor, float seconds)
+        {
+            detector.player = Find(actor);
+            Host.Run(seconds);
+        }
+        Host.Apply("move 0.8 0.6");
+        for (int i = 0; i < 120 && Pillar() == 1; i++)
+        {
+            Host.Run(1 / 60f);
+        }
+        Host.Apply("move 0 0");
+        Host.Run(2 / 60f);
+        Assert.Equal(0.7f, Pillar(), 0.01f);
+        Watch("Ashborn_Dormant", 0.1f);
+        Assert.Equal(1, Pillar(), 0.01f);
+        Watch("Player1", 0.15f);
+        Watch("Ashborn_Dormant", 1 / 60f);
+        Watch("Player1", 0.1f);
+        Assert.Equal(0.3f, Pillar(), 0.01f);
     }
 
     [Fact]
