@@ -151,8 +151,6 @@ public class AIVovk2 : MonoBehaviour
                     // Each waypoint is steered to in turn; after the last the route is done.
                     if (index >= waypoints.Count)
                     {
-                        index = 0;
-                        startPos = transform.position;
                         yield return new WaitForSeconds(1f);
                         yield break;
                     }
