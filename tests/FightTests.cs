@@ -73,6 +73,16 @@ public class FightTests : IDisposable
         return v;
     }
 
+    // Player 1 grabs the dormant foe held in front of it, with the Vashkir sent away; returns the Vashkir.
+    EntityActor CaptureFoe()
+    {
+        EntityActor v = SendVashkirAway();
+        foe.transform.position = new Vector3(0, 0, 1.4f);
+        Host.Apply("press Interact");
+        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        return v;
+    }
+
     // An enemy of the given AI placed as SpawnManager places one.
     static EntityActor Spawn<T>(Vector3 at) where T : MonoBehaviour
     {
@@ -238,10 +248,7 @@ public class FightTests : IDisposable
     [Fact]
     public void Grapple_InteractCapturesFoeInFrontDodgeLetsGoThenInteractKicksItAway()
     {
-        SendVashkirAway();
-        foe.transform.position = new Vector3(0, 0, 1.4f);
-        Host.Apply("press Interact");
-        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        CaptureFoe();
         Host.Run(0.5f);
         Vector3 hold = p1.transform.position + p1.transform.forward * p1.actorData.statusCaptured_offset;
         Assert.True(Vector3.Dot(p1.transform.forward, foe.transform.position - p1.transform.position) > 0, "in front");
@@ -271,10 +278,7 @@ public class FightTests : IDisposable
     [Fact]
     public void Grapple_DefendTurnsAndKeepsTheHold()
     {
-        SendVashkirAway();
-        foe.transform.position = new Vector3(0, 0, 1.4f);
-        Host.Apply("press Interact");
-        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        CaptureFoe();
         Host.Apply("release Interact");
         Host.Run(0.1f);
         Host.Apply("press Defend");
@@ -545,10 +549,7 @@ public class FightTests : IDisposable
     [Fact]
     public void CaptiveBreaksOutInTime()
     {
-        EntityActor v = SendVashkirAway();
-        foe.transform.position = new Vector3(0, 0, 1.4f);
-        Host.Apply("press Interact");
-        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        EntityActor v = CaptureFoe();
         Assert.False(RunUntil(4.5f, () => foe.activeAbility != foe.statusCaptured), $"held for its time, but {foe.activeAbility} at {Time.time}, Vashkir at {v.transform.position}");
         Assert.True(RunUntil(1.5f, () => foe.activeAbility != foe.statusCaptured), "breaks out");
     }
@@ -556,10 +557,7 @@ public class FightTests : IDisposable
     [Fact]
     public void CaptivePressingAllFourBreaksOutSooner()
     {
-        SendVashkirAway();
-        foe.transform.position = new Vector3(0, 0, 1.4f);
-        Host.Apply("press Interact");
-        Assert.True(RunUntil(1, () => foe.activeAbility == foe.statusCaptured));
+        CaptureFoe();
         Host.Run(0.1f);
         ActorInput input = foe.actorInput;
         for (int i = 0; i < 20; i++) // ten presses of all four: 2.5 s off the 5 s
